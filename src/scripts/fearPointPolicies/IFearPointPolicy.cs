@@ -1,0 +1,4 @@
+public interface IFearPointPolicy
+{
+    void Apply(Victim victim);
+}

@@ -1,0 +1,4 @@
+public interface ISoundListener
+{
+    void OnSoundEvent(SoundSource soundSource);
+}

@@ -1,0 +1,4 @@
+public interface ISwitchListener
+{
+    void OnSwitchStateChange(Switch theSwitch);
+}

@@ -1,0 +1,6 @@
+public enum ResourceTypeLoader
+{
+    None,
+    LowRes,
+    HighRes
+}
