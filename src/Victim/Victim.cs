@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using C5;
 using System;
 
 public class Victim : MonoBehaviour, ISwitchListener { 

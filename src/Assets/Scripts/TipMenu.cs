@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using TextLocalize;
 
 public class TipMenu : Menu
 {

@@ -51,10 +51,10 @@ public class OptionsMenu : Menu
 		
 		buttonClickSound = new SoundFile("Audio/button_click_07", null, false);
 
-        SpriteWidget background = new SpriteWidget("Menu/texture_background_mainmenu-landscape");
-		background.SetPosition(Vector2.zero);
-		background.Enter();
-		AddWidget(background);
+        SpriteWidget backgroundWidget = new SpriteWidget("Menu/texture_background_mainmenu-landscape");
+		backgroundWidget.SetPosition(Vector2.zero);
+		backgroundWidget.Enter();
+		AddWidget(backgroundWidget);
 
 		SpriteTextWidget stw = null;
 		

@@ -111,7 +111,7 @@ public class LevelCompleteMenu : Menu {
         targetScoreText.SetColor(new Color(0.5f, 0.5f, 0.5f));
         targetScoreText.SetAlignment(TextAnchor.UpperLeft);
         panel.AddWidget(targetScoreText, new Vector2(225, 465));
-        targetScoreValue = new TextWidget(Constants.HudFont1, Statistics.Instance.GetLevelScore(GameStateManager.Instance.Level).NeededUnlockScore().ToString(), new Vector2(300, 50));
+        targetScoreValue = new TextWidget(Constants.HudFont1, Statistics.Instance.GetLevelScore(GameStateManager.Instance.Level).NeededUnlockScore(0).ToString(), new Vector2(300, 50));
         targetScoreValue.SetAlignment(TextAnchor.UpperRight);
         targetScoreValue.SetColor(new Color(0.5f, 0.5f, 0.5f));
         panel.AddWidget(targetScoreValue, new Vector2(225, 465));

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AssemblyCSharp;
 
 public class Memory : MonoBehaviour {
 

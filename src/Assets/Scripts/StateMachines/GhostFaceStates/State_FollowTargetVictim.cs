@@ -57,7 +57,7 @@ public class State_FollowTargetVictim : IState<GhostFace>
 			return;
 		}
 
-		if (targetVictim.GetFear().GetFearState() == Fear.FearState.LOW)
+		if (targetVictim.GetFear().GetFearState() == Fear.FearState.normal)
 		{
 			ghostFace.GetFollow().speed = ghostFace.GetWalkSpeed();	
 		}

@@ -14,7 +14,7 @@ public class AIState_AnswerCallFromGhostFace: IState<Victim> {
 		hasStartedToUse = false;
 		isFinished = false;
 		follow = victim.GetComponent<AIFollow>();
-		phone = victim.GetPhoneToUse();
+		phone = victim.GetPhoneToUse() != null ? victim.GetPhoneToUse() : GameObject.FindGameObjectWithTag("phone");
 		float howCloseToPhoneVictimShouldBe  = 0.4f; 
 		moveTarget = phone.transform.position + phone.transform.TransformDirection(Vector3.forward) * howCloseToPhoneVictimShouldBe;
 		moveTarget.y = 0;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Sender named by IRadarReceiver's callbacks.
+public class Radar : MonoBehaviour
+{
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+// The house's power line. Cutting it (SwitchOff) turns every lamp off, through the lamp's
+// switch so that whoever sees a lamp go out notices it.
+public class PowerLine : SwitchableObject
+{
+    void Awake()
+    {
+        isOn = true;
+    }
+
+    public override void SwitchOff(GameObject switchOperator)
+    {
+        if (!isOn)
+        {
+            return;
+        }
+        base.SwitchOff(switchOperator);
+
+        foreach (LampState lamp in FindObjectsOfType(typeof(LampState)))
+        {
+            if (lamp.IsOff)
+            {
+                continue;
+            }
+            Switch lampSwitch = lamp.GetComponentInChildren<Switch>();
+            if (lampSwitch != null)
+            {
+                lampSwitch.ToggleOnOff(switchOperator);
+            }
+            else
+            {
+                lamp.SwitchOff(switchOperator);
+            }
+        }
+
+        if (GameStateManager.Instance != null)
+        {
+            GameStateManager.Instance.ShowTip(TipMenu.Tip.CutPowerLine);
+        }
+    }
+}
