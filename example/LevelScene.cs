@@ -65,13 +65,14 @@ public static class LevelScene
 		doorLock.transform.position = door.transform.position;
 		doorLock.AddComponent<DoorLock>();
 
-		// Three spawn points a room, facing about (levels have up to eight victims)
+		// Three spawn points a room (levels have up to eight victims), facing away from the corridor
+		// so that nobody sees GhostFace through a doorway the moment the level starts
 		float[] roomX = { -6f, 0f, 6f };
 		for (int r = 0; r < roomX.Length; r++)
 		{
-			SpawnPoint(new Vector3(roomX[r] - 1.5f, 0f, 3.5f), 90f);
-			SpawnPoint(new Vector3(roomX[r] + 1.5f, 0f, 1.5f), 0f);
-			SpawnPoint(new Vector3(roomX[r] + 2f, 0f, -0.5f), 270f);
+			SpawnPoint(new Vector3(roomX[r] - 1.5f, 0f, 3.5f), 45f);
+			SpawnPoint(new Vector3(roomX[r] + 1.5f, 0f, 1.5f), 315f);
+			SpawnPoint(new Vector3(roomX[r] + 2f, 0f, -0.5f), 0f);
 		}
 
 		new GameObject("AstarPath").AddComponent<AstarPath>();

@@ -91,7 +91,7 @@ namespace UnityEngine
 
         internal static void Run(float seconds)
         {
-            int n = (int)Math.Round(seconds / FrameTime, MidpointRounding.AwayFromZero);
+            int n = (int)Math.Round(seconds * 30.0, MidpointRounding.AwayFromZero);
             for (int i = 0; i < n; i++) Frame();
         }
 
@@ -196,7 +196,9 @@ namespace UnityEngine
             pendingDestroy.Clear();
             foreach (Object o in list) DestroyNow(o);
             Objects.RemoveAll(o => o.destroyed);
-            coroutines.RemoveAll(c => c.owner.destroyed);
+            foreach (Coroutine co in coroutines)
+                if (co.owner.destroyed) co.done = true;
+            coroutines.RemoveAll(c => c.done);
         }
 
         static void DestroyNow(Object o)
