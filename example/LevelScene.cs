@@ -3,13 +3,13 @@
 // look for. Seen from above (x east, z north, one unit about a metre, the floor top at y = 0):
 //
 //   z=5  +------------+------------+------------+
-//        | class room |  principal |  fitness   |     doorways between the rooms at z = 2,
-//        |   (lamp)   |   office   |    room    |     and from each room to the corridor
-//        |            |  (phone)   |  (sensor)  |     at x = -6, 0, 6 (the last one with a door)
-//   z=-2 +----  -----------  ------------  -----+
-//        |  corridor   (GhostFace)  (power line) |
-//   z=-5 +-------------------------------------------+
-//       x=-9        x=-3         x=3          x=9
+//        | class room | principal  |  fitness   |   a lamp in every room and in the corridor,
+//        |            |  office    |   room     |   its switch by the doorway; doorways between
+//        |            |  (phone)   |  (sensor)  |   the rooms at z = 2 and into each room at
+//   z=-2 +----    ----+----    ----+----door----+   x = -6, 0, 6 (the last one with a door)
+//        | corridor      GhostFace (power line) |
+//   z=-5 +------------+------------+------------+
+//       x=-9        x=-3          x=3          x=9
 using System.Reflection;
 using UnityEngine;
 

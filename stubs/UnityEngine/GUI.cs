@@ -98,10 +98,10 @@ namespace UnityEngine
         public RectOffset padding { get; set; } = new RectOffset(0, 0, 0, 0);
         public TextAnchor alignment { get; set; }
 
-        // a width per character from the font size (0 = the default 14)
+        // a width per character from the font size (0 = the font's own size, 40 for the placeholder fonts)
         public Vector2 CalcSize(GUIContent content)
         {
-            float size = fontSize == 0 ? 14 : fontSize;
+            float size = fontSize == 0 ? 40 : fontSize;
             int n = content.text == null ? 0 : content.text.Length;
             return new Vector2(size * 0.55f * n, size * 1.3f);
         }
