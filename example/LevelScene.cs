@@ -57,7 +57,7 @@ public static class LevelScene
 		GameObject sensor = new GameObject("MotionSensor");
 		sensor.transform.position = new Vector3(6f, 2.2f, 4.7f);
 		sensor.AddComponent<MotionSensor>();
-		Switch(sensor.transform, "Switch", new Vector3(4.5f, 1.2f, 4.55f));
+		AddSwitch(sensor.transform, new Vector3(4.5f, 1.2f, 4.55f));
 
 		GameObject door = Box("Door fitness room", "Untagged", "Ignore Raycast", new Vector3(6f, 1.1f, -2f), new Vector3(DoorWidth, 2.2f, WallThickness), true);
 		GameObject doorLock = new GameObject("DoorLock");
@@ -125,8 +125,9 @@ public static class LevelScene
 		gf.AddComponent<AudioSource>();
 		gf.AddComponent<MeshRenderer>();
 		gf.AddComponent<Seeker>();
-		gf.AddComponent<AIFollow>().speed = 1.2f;
-		gf.GetComponent<AIFollow>().pickNextWaypointDistance = 0.5f;
+		AIFollow follow = gf.AddComponent<AIFollow>();
+		follow.speed = 1.2f;					// GhostFace's walk speed
+		follow.pickNextWaypointDistance = 0.5f;	// follow the grid path closely: nothing stops a walker at a wall
 		Visibility visibility = gf.AddComponent<Visibility>();
 		visibility.rayCastLayerMask = (1 << Layer("walls")) | (1 << Layer("player"));
 		GhostFace ghostFace = gf.AddComponent<GhostFace>();
@@ -159,7 +160,7 @@ public static class LevelScene
 		v.AddComponent<MeshRenderer>();
 		v.AddComponent<Seeker>();
 		AIFollow follow = v.AddComponent<AIFollow>();
-		follow.speed = 1.0f;
+		follow.speed = 1.0f;					// Victim.walkSpeed
 		follow.pickNextWaypointDistance = 0.5f;
 		v.AddComponent<Fear>();
 		v.AddComponent<Vision>();
@@ -302,12 +303,13 @@ public static class LevelScene
 		area.isTrigger = true;
 		lamp.AddComponent<Light>();
 		lamp.AddComponent<LampState>();
-		Switch(lamp.transform, "Switch", switchPosition);
+		AddSwitch(lamp.transform, switchPosition);
 	}
 
-	static void Switch(Transform attachedTo, string name, Vector3 position)
+	/// <summary>A switch to tap, a child of what it turns on and off, a little off the wall so that one can reach it.</summary>
+	static void AddSwitch(Transform attachedTo, Vector3 position)
 	{
-		GameObject s = Child(attachedTo, name, position - attachedTo.position);
+		GameObject s = Child(attachedTo, "Switch", position - attachedTo.position);
 		s.tag = "switch";
 		s.layer = Layer("Default");
 		BoxCollider box = s.AddComponent<BoxCollider>();

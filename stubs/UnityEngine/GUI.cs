@@ -103,7 +103,7 @@ namespace UnityEngine
         {
             float size = fontSize == 0 ? 40 : fontSize;
             int n = content.text == null ? 0 : content.text.Length;
-            return new Vector2(size * 0.55f * n, size * 1.3f);
+            return new Vector2(size * 0.45f * n, size * 1.3f);
         }
     }
 

@@ -9,22 +9,41 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        // ResourcesPath/path.png, .wav, .ttf or .txt; null when there is no such file
+        static readonly Dictionary<string, string> files = new Dictionary<string, string>();
+        static string indexed;
+
+        // ResourcesPath/path.png, .wav, .ttf or .txt, the path's case ignored as Unity does; null when there is no such file
         public static Object Load(string path)
         {
-            string file = Path.Combine(UnityPlayer.ResourcesPath, path);
+            string file;
+            if (!Index().TryGetValue(path.ToLowerInvariant(), out file)) return null;
             Object found;
             if (cache.TryGetValue(file, out found) && found != null) return found;
-            found = null;
-            if (File.Exists(file + ".png")) found = Texture2D.FromPng(File.ReadAllBytes(file + ".png"));
-            else if (File.Exists(file + ".wav")) found = AudioClip.FromWav(File.ReadAllBytes(file + ".wav"));
-            else if (File.Exists(file + ".ttf")) found = new Font();
-            else if (File.Exists(file + ".txt")) found = new TextAsset(File.ReadAllBytes(file + ".txt"));
-            if (found == null) return null;
+            byte[] data = File.ReadAllBytes(file);
+            switch (Path.GetExtension(file))
+            {
+                case ".png": found = Texture2D.FromPng(data); break;
+                case ".wav": found = AudioClip.FromWav(data); break;
+                case ".ttf": found = new Font(); break;
+                default: found = new TextAsset(data); break;
+            }
             found.name = path.Substring(path.LastIndexOf('/') + 1);
             found.path = path;
             cache[file] = found;
             return found;
+        }
+
+        // every loadable file under ResourcesPath by its lower-case path without the extension
+        static Dictionary<string, string> Index()
+        {
+            if (indexed == UnityPlayer.ResourcesPath) return files;
+            indexed = UnityPlayer.ResourcesPath;
+            files.Clear();
+            if (!Directory.Exists(indexed)) return files;
+            foreach (string ext in new[] { ".txt", ".ttf", ".wav", ".png" })
+                foreach (string f in Directory.GetFiles(indexed, "*" + ext, SearchOption.AllDirectories))
+                    files[Path.GetRelativePath(indexed, f)[..^ext.Length].Replace('\\', '/').ToLowerInvariant()] = f;
+            return files;
         }
 
         internal static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
