@@ -1,0 +1,92 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	[Fact]
+	public void TheSplashScreensFadeAndTheMenuFollows()
+	{
+		Play.Start("splash");
+		Play.Do("wait 0.3");
+		Assert.True(Play.Shows("Menu/texture_logo_scream"));
+		Play.Do("wait 3");
+		Assert.Equal("menu", Play.Scene);
+		Assert.True(Play.Shows("Play"));
+	}
+
+	[Fact]
+	public void TheMainMenuOpensLevelSelectAndOpenFeintAnswersSignedOut()
+	{
+		Play.Start("menu");
+		Play.Do("wait 1", "tap 910 590", "wait 1");
+		Assert.Contains(Play.Log, line => line.Contains("signed out"));
+		Play.Do("tap 480 300", "wait 1");
+		Assert.True(Play.Shows("Select Level"));
+	}
+
+	[Fact]
+	public void TheMusicSliderSetsTheSavedVolumeAndResetRestoresIt()
+	{
+		Play.Start("menu");
+		Play.Do("wait 1", "tap 480 400", "wait 1", "drag 556 423 300 423 0.5", "wait 0.5");
+		Assert.Equal(0, Settings.Instance.Global.MusicVolume);
+		Play.Do("tap 255 600", "wait 1");
+		Assert.Contains("\"MusicVolume\":0", PlayerPrefs.GetString("settings"));
+		Play.Do("tap 480 400", "wait 1", "tap 686 600", "wait 1");
+		Assert.Equal(70, Settings.Instance.Global.MusicVolume);
+	}
+
+	[Fact]
+	public void CreditsScrollAndATapReturns()
+	{
+		Play.Start("menu");
+		Play.Do("wait 1", "tap 480 610", "wait 1");
+		Assert.True(Play.Shows("[CREDITS_Title1]"));
+		Play.Do("tap 480 320", "wait 1");
+		Assert.True(Play.Shows("Options"));
+	}
+
+	[Fact]
+	public void LevelSelectShowsTheLockOfTheNextLevelAndGoesBack()
+	{
+		Constants.LevelScores[2].unlocked = false;
+		Play.Start("menu");
+		Play.Do("wait 1", "tap 480 300", "wait 1");
+		Assert.True(Play.Shows("Unlock next level at"));
+		Assert.True(Play.Shows("3000"));
+		Play.Do("tap 919 317", "wait 1");
+		Assert.True(Play.Shows("Frat Party"));
+		Assert.True(Play.Shows("Menu/Lock"));
+		Play.Do("tap 43 317", "wait 1");
+		Assert.True(Play.Shows("High School"));
+	}
+
+	[Fact]
+	public void VictimInfoPagesThroughTheLevelsVictims()
+	{
+		Play.Start("menu");
+		Play.Do("wait 1", "tap 480 300", "wait 1", "tap 303 580", "wait 1");
+		Assert.True(Play.Shows("Cheerleader"));
+		Assert.True(Play.Shows("1/3"));
+		Play.Do("tap 919 317", "wait 1");
+		Assert.True(Play.Shows("Jock"));
+		Assert.True(Play.Shows("2/3"));
+	}
+
+	[Fact]
+	public void StartLoadsTheLevelWhileTheLicenceCheckHasNotAnswered()
+	{
+		Play.Start("menu");
+		Play.Do("wait 1", "tap 480 300", "wait 1", "tap 703 580", "wait 1");
+		Assert.Equal("level1", Play.Scene);
+	}
+
+	[Fact]
+	public void AfterTheLicenceIsRefusedStartStaysInTheMenu()
+	{
+		Play.Start("menu");
+		Play.Do("wait 11", "tap 480 300", "wait 1", "tap 703 580", "wait 1");
+		Assert.Contains("License is NOT valid", Play.Log);
+		Assert.Equal("menu", Play.Scene);
+	}
+}
