@@ -85,11 +85,23 @@ namespace UnityEngine
 			return BoxBounds(center, new Vector3(2f * radius, Math.Max(height, 2f * radius), 2f * radius), false);
 		}
 
-		// moves along the ground plane by speed per second; there is nothing to bump into
+		// moves along the ground plane by speed per second, sliding along the colliders it would walk into
 		public bool SimpleMove(Vector3 speed)
 		{
 			m_velocity = new Vector3(speed.x, 0f, speed.z);
-			transform.position = transform.position + m_velocity * Time.deltaTime;
+			Vector3 start = transform.position;
+			Vector3 step = m_velocity * Time.deltaTime;
+			if (Physics.Blocked(this))
+			{
+				transform.position = start + step;
+				return true;
+			}
+			foreach (Vector3 tried in new[] { step, new Vector3(step.x, 0f, 0f), new Vector3(0f, 0f, step.z) })
+			{
+				transform.position = start + tried;
+				if (!Physics.Blocked(this)) return true;
+			}
+			transform.position = start;
 			return true;
 		}
 	}
@@ -121,6 +133,21 @@ namespace UnityEngine
 		{
 			HashSet<Collider> set;
 			return ignored.TryGetValue(a, out set) && set.Contains(b);
+		}
+
+		// whether a character stands in a solid collider that is not another character (the ground under it aside)
+		internal static bool Blocked(CharacterController character)
+		{
+			Bounds b = character.bounds;
+			Vector3 min = b.min + new Vector3(0f, 0.05f, 0f);
+			Bounds body = new Bounds((min + b.max) * 0.5f, b.max - min);
+			foreach (Collider c in Colliders(~0))
+			{
+				if (c.isTrigger || c is CharacterController || c.gameObject == character.gameObject) continue;
+				if (IsIgnored(character, c) || IsIgnored(c, character)) continue;
+				if (body.Intersects(c.bounds)) return true;
+			}
+			return false;
 		}
 
 		// live colliders on the layers of the mask

@@ -93,7 +93,8 @@ namespace UnityEngine
 			return Normalized(q);
 		}
 
-		static Quaternion Normalized(Quaternion q)
+		// unit length, as Unity keeps the rotations it is given
+		internal static Quaternion Normalized(Quaternion q)
 		{
 			float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
 			return n < 1e-12f ? Identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
