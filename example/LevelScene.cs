@@ -314,6 +314,7 @@ public static class LevelScene
 		s.layer = Layer("Default");
 		BoxCollider box = s.AddComponent<BoxCollider>();
 		box.size = new Vector3(0.5f, 0.5f, 0.5f);
+		box.isTrigger = true;	// taps and looks find it; it does not stop a character who comes to reach it
 		s.AddComponent<MeshRenderer>();
 		s.AddComponent<Switch>();
 	}

@@ -303,7 +303,7 @@ public class GhostFace : MonoBehaviour
     private void UpdateRunningFootstepsSound()
     {
         timeSinceLastMadeFootstepSound += Time.deltaTime;
-        if (timeSinceLastMadeFootstepSound > timeBetweenFootstepSounds && follow.GetCurrentSpeed() >= runSpeed)
+        if (timeSinceLastMadeFootstepSound > timeBetweenFootstepSounds && follow.GetCurrentSpeed() > (walkSpeed + runSpeed) / 2)
         { 
             timeSinceLastMadeFootstepSound = 0.0f;   
             Sound.AddRunningFootstepsSound(this);

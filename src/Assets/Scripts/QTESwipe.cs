@@ -336,7 +336,7 @@ public class QTESwipe {
 						swipeAngle = swipeAngle + 360f;
 						
 						//angle tollerance
-						if(Mathf.Abs(start - swipeAngle) < 30.0f)
+						if(Mathf.Abs(start - swipeAngle) < 30.0f || Mathf.Abs(start - swipeAngle) > 330.0f)
 						{
 							gestureDone = true;
 							elapsedTime = 0.0f;

@@ -422,6 +422,8 @@ public class Score : MonoBehaviour
 	
 	private void ScoreBonuses(Victim victim)
 	{
+		ScoreBonus_InTheDark(victim);
+		ScoreBonus_Sneaky(victim);
 		ScoreBonus_QuickKill(victim);
 		ScoreBonus_LighteningFastKill(victim);
 		ScoreBonus_BigManOnCampus(victim);

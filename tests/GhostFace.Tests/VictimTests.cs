@@ -1,0 +1,455 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The victims and the cops of a level: their senses, their fear and the states they switch between.
+public class VictimTests : IDisposable
+{
+	// The tips shown so far change what a level does first (the cop's cut scene...): each test plays as a first time.
+	readonly TipMenu.Tip[] shownTips = Settings.Instance.ShownTips.ToArray();
+	readonly bool firstLevelPlayed = Settings.Instance.Global.FirstLevelPlayed;
+
+	public void Dispose()
+	{
+		Settings.Instance.ShownTips.Clear();
+		Settings.Instance.ShownTips.AddRange(shownTips);
+		Settings.Instance.Global.FirstLevelPlayed = firstLevelPlayed;
+		Settings.Instance.Save();
+	}
+
+	// A level with its victims placed by the given seed, in play (the two taps pass the loading screen's tips).
+	static void StartLevel(string scene, int seed)
+	{
+		Settings.Instance.ShownTips.Clear();
+		Settings.Instance.Global.FirstLevelPlayed = false;
+		UnityEngine.Random.Seed(seed);
+		Play.Start(scene);
+		Play.Do("wait 1", "tap 480 320", "wait 0.5", "tap 480 320");
+	}
+
+	static Victim Find(Victim.VictimType type)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().First(v => v.GetVictimType() == type);
+	}
+
+	static GhostFace TheGhostFace
+	{
+		get { return GameObject.Find("GhostFace").GetComponent<GhostFace>(); }
+	}
+
+	static string State(Victim victim)
+	{
+		object state = typeof(VictimStateMachine).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(victim.GetStateMachine());
+		return state == null ? null : state.GetType().Name;
+	}
+
+	static object CurrentState(Victim victim)
+	{
+		return typeof(VictimStateMachine).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(victim.GetStateMachine());
+	}
+
+	static LampState Lamp(string name)
+	{
+		return GameObject.Find("Lamp " + name).GetComponent<LampState>();
+	}
+
+	// Runs frames until the condition holds or the time is up; tells whether it held.
+	static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (int frame = 0; frame < seconds * 30; frame++)
+		{
+			if (condition())
+				return true;
+			UnityPlayer.Frame();
+		}
+		return condition();
+	}
+
+	// Taps the floor at a world point, wherever the camera is now.
+	static void TapFloor(float x, float z)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, 0f, z));
+		Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x, Screen.height - p.y));
+	}
+
+	// What GhostFace's knife does when the slash QTE succeeds.
+	static void Kill(Victim victim)
+	{
+		TheGhostFace.SetTargetVictim(victim);
+		TheGhostFace.KillTargetVictim();
+	}
+
+	static bool IsRinging(GameObject phone)
+	{
+		return (bool)typeof(Phone).GetField("isRinging", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(phone.GetComponent<Phone>());
+	}
+
+	static float FlatDistance(Vector3 a, Vector3 b)
+	{
+		a.y = b.y = 0f;
+		return (a - b).magnitude;
+	}
+
+	// ---- the jobs, played in the level
+
+	[Fact]
+	public void VictimsSpawnAtSpawnPointsStandAndThenWanderToOtherRooms()
+	{
+		StartLevel("level1", 13);
+		Vector3[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint").Select(s => s.transform.position).ToArray();
+		Victim[] victims = UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().ToArray();
+		Assert.Equal(3, victims.Length);
+		Vector3[] start = victims.Select(v => v.transform.position).ToArray();
+		Collider[] startRoom = victims.Select(v => v.GetCurrentRoom()).ToArray();
+		foreach (Victim v in victims)
+		{
+			Assert.Contains(spawnPoints, p => FlatDistance(p, v.transform.position) < 0.01f);
+			Assert.Equal("AIState_Idle", State(v));
+		}
+
+		Play.Do("wait 1");
+		for (int i = 0; i < victims.Length; i++)
+			Assert.True(FlatDistance(start[i], victims[i].transform.position) < 0.01f);
+
+		bool[] wandered = new bool[victims.Length];
+		RunUntil(() =>
+		{
+			for (int i = 0; i < victims.Length; i++)
+				wandered[i] |= State(victims[i]) == "AIState_Idle" && victims[i].GetCurrentRoom() != startRoom[i]
+					&& victims[i].GetCurrentRoom().GetComponent<Room>().roomName != "corridor";
+			return wandered.All(w => w);
+		}, 12f);
+		Assert.True(wandered.Count(w => w) >= 2);
+	}
+
+	[Fact]
+	public void AVictimHearsGhostFaceRunningAndGoesToLook()
+	{
+		StartLevel("level1", 1);
+		Victim cheerleader = Find(Victim.VictimType.Cheerleader);
+		Assert.Equal("AIState_Idle", State(cheerleader));
+
+		// held far to the left: GhostFace runs west along the corridor, past the class room's doorway
+		Play.Do("hold 20 450 2");
+		Assert.True(RunUntil(() => State(cheerleader) == "AIState_InvestigateSound", 1f));
+		Assert.IsType<SoundSource_RunningFootsteps>(cheerleader.GetHearing().GetSoundSource());
+		// she walks the A* path to where the footsteps were heard
+		Vector3 sound = cheerleader.GetHearing().GetPositionOfLatestSoundHeard();
+		Vector3 before = cheerleader.transform.position;
+		Assert.True(FlatDistance(cheerleader.GetMoveTarget(), sound) < 0.5f);
+		Play.Do("wait 1");
+		Assert.True(FlatDistance(cheerleader.transform.position, before) > 0.5f);
+	}
+
+	[Fact]
+	public void AVictimFindingItsRoomDarkTurnsTheLightBackOn()
+	{
+		StartLevel("level1", 2);
+		// GhostFace switches the office lamp off, then waits in the dark office's far corner
+		Play.Do("tap 610 126", "wait 3");
+		Assert.True(Lamp("principal office").IsOff);
+		TapFloor(2.5f, 4.3f);
+
+		bool investigated = false;
+		Assert.True(RunUntil(() =>
+		{
+			investigated |= UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().Any(v => State(v) == "AIState_InvestigateRoom");
+			return Lamp("principal office").IsOn;
+		}, 30f));
+		Assert.True(investigated);
+		Switch officeSwitch = Lamp("principal office").GetComponentInChildren<Switch>();
+		Assert.NotNull(officeSwitch.GetSwitchOperator().GetComponent<Victim>());
+	}
+
+	[Fact]
+	public void SeeingGhostFaceTerrifiesAVictimThatScreamsAndFleesAndItsFearRingShowsIt()
+	{
+		StartLevel("level1", 2);
+		Victim jock = Find(Victim.VictimType.Jock);
+		Victim nerd = Find(Victim.VictimType.MaleNerd);
+		Assert.Equal(Fear.FearState.normal, jock.GetFear().GetFearState());
+
+		// GhostFace walks into the office, where the jock faces
+		TapFloor(2f, 4f);
+		Assert.True(RunUntil(() => jock.GetFear().GetFearState() == Fear.FearState.terrified, 5f));
+		Play.Do("wait 0.1");
+		Assert.Equal("AIState_Flee", State(jock));
+		Assert.True(jock.GetNumTimesScreamed() >= 1);
+		// the nerd next door hears the scream before he sees anything
+		Assert.IsType<SoundSource_Scream>(nerd.GetHearing().GetSoundSource());
+
+		// the ring under GhostFace's target shows its fear
+		FearRing ring = (FearRing)typeof(Victim).GetField("fearRing", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(jock);
+		TheGhostFace.SetTargetVictim(jock);
+		UnityPlayer.Frame();
+		Assert.Equal(ring.terrifiedColor.r, ring.renderer.material.color.r);
+		Assert.Equal(ring.terrifiedColor.g, ring.renderer.material.color.g);
+		Assert.Equal(1f, ring.renderer.material.color.a);
+		TheGhostFace.SetTargetVictim(null);
+	}
+
+	[Fact]
+	public void AFrightenedVictimSticksToTheCopInItsRoom()
+	{
+		StartLevel("level1", 1);
+		TapFloor(-3.5f, -3.5f);
+		Play.Do("wait 4");
+		Kill(Find(Victim.VictimType.MaleNerd));
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+		Assert.True(RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
+
+		// the cheerleader walks into the corridor by the cop and is frightened there
+		Victim follower = Find(Victim.VictimType.Cheerleader);
+		follower.transform.position = cop.transform.position + new Vector3(1.5f, 0f, 0f);
+		follower.GetFear().SetSeenGhostFace();
+		Assert.True(RunUntil(() => State(follower) == "AIState_StickToFriend", 3f));
+		Assert.Equal(Fear.FearState.terrified, follower.GetFear().GetFearState());
+		Assert.Same(cop, follower.GetFriends().GetFriendToBeFollowed());
+		Assert.Same(follower, cop.GetFriends().GetFirstFriendFollowing());
+		Assert.Same(cop.GetCurrentRoom(), follower.GetCurrentRoom());
+	}
+
+	[Fact]
+	public void ThePhoneCallRingsThePhoneAndTheNearestVictimAnswersIt()
+	{
+		StartLevel("level1", 1);
+		Play.Do("tap 453 251", "wait 2.5");
+		GameObject phone = GameObject.FindGameObjectWithTag("phone");
+		Victim nearest = UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>()
+			.OrderBy(v => (v.transform.position - phone.transform.position).sqrMagnitude).First();
+
+		SpecialPower_PhoneCall call = new SpecialPower_PhoneCall();
+		Assert.True(RunUntil(() => call.CanBeActivated(), 5f));
+		call.StartPower();
+		Assert.Equal("AIState_AnswerCallFromGhostFace", State(nearest));
+		Assert.True(RunUntil(() => IsRinging(phone), 2f));
+
+		Assert.True(RunUntil(() => !IsRinging(phone), 10f));
+		Assert.True(FlatDistance(nearest.transform.position, phone.transform.position) < 1f);
+		Assert.Equal(Fear.FearState.normal, nearest.GetFear().GetFearState());
+		// what the caller said sinks in once the victim hangs up
+		Assert.True(RunUntil(() => nearest.GetFear().GetFearState() == Fear.FearState.terrified, 8f));
+	}
+
+	[Fact]
+	public void AfterAKillACopPatrolsChasesAndShootsGhostFaceDead()
+	{
+		StartLevel("level1", 1);
+		TapFloor(-3.5f, -3.5f);
+		Play.Do("wait 3");
+		TapFloor(-7.5f, -4.4f);
+		Play.Do("wait 4");
+		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(Cop)));
+		Kill(Find(Victim.VictimType.MaleNerd));
+
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+		Assert.True(FlatDistance(cop.transform.position, new Vector3(0f, 0f, -3.5f)) < 0.5f);
+		Assert.True(RunUntil(() => State(cop) == "AIState_CopPatrol", 1f));
+
+		Assert.True(RunUntil(() => State(cop) == "AIState_CopChaseGF", 5f));
+		Assert.True(RunUntil(() => State(cop) == "AIState_CopShootAtGF", 5f));
+		Assert.True(RunUntil(() => TheGhostFace.IsDead(), 10f));
+		Assert.True(cop.GetNumTimesFiredGun() > 0);
+		Play.Do("wait 3");
+		Assert.True(Play.Shows("Game Over"));
+	}
+
+	// ---- the rules the jobs rest on
+
+	[Fact]
+	public void TheStateMachineSwitchesByPriorityAndInterruptibility()
+	{
+		StartLevel("level1", 1);
+		Victim victim = Find(Victim.VictimType.Jock);
+		Victim other = Find(Victim.VictimType.Cheerleader);
+		VictimStateMachine machine = victim.GetStateMachine();
+		Assert.Equal("AIState_Idle", State(victim));
+
+		// Idle can be interrupted by anything; Flee (3) cannot be, until it has arrived
+		machine.ChangeToState_Flee();
+		Assert.Equal("AIState_Flee", State(victim));
+		machine.ChangeToState_Idle();
+		machine.ChangeToState_InvestigateSound();
+		Assert.Equal("AIState_Flee", State(victim));
+
+		// asking for the running state does not start it again
+		object flee = CurrentState(victim);
+		Vector3 target = victim.GetMoveTarget();
+		machine.ChangeToState_Flee();
+		Assert.Same(flee, CurrentState(victim));
+		Assert.Equal(target, victim.GetMoveTarget());
+
+		// a higher priority wins: StickToFriend (4) over Flee, and it is left only through its Exit
+		victim.GetFriends().SetFriendToBeFollowed(other);
+		other.GetFriends().AddFollowingFriend(victim);
+		machine.ChangeToState_StickToFriend();
+		Assert.Equal("AIState_StickToFriend", State(victim));
+		machine.ChangeToState_Flee();
+		Assert.Equal("AIState_StickToFriend", State(victim));
+
+		// ForceToDoNothing switches at once and still calls the current state's Exit
+		machine.ForceToDoNothing();
+		Assert.Equal("AIState_DoNothing", State(victim));
+		Assert.Null(victim.GetFriends().GetFriendToBeFollowed());
+		Assert.False(other.GetFriends().IsBeingFollowed());
+
+		// a new TurnLightOn asked for while one runs is not taken
+		victim.SetLampRequiringInvestigation(Lamp("class room").gameObject);
+		Lamp("class room").GetComponentInChildren<Switch>().ToggleOnOff(TheGhostFace.gameObject);
+		machine.ChangeToState_TurnLightOn(new FearPolicy_UpdateAfterNoticingLightOffAndTurningItBackOn());
+		object turnLightOn = CurrentState(victim);
+		Assert.Equal("AIState_TurnLightOn", turnLightOn.GetType().Name);
+		machine.ChangeToState_TurnLightOn(new FearPolicy_UpdateAfterNoticingLightOffAndTurningItBackOn());
+		Assert.Same(turnLightOn, CurrentState(victim));
+
+		// a victim GhostFace is killing does nothing else
+		victim.SetIsGhostFaceAttemptingToKill(true);
+		machine.ChangeToState_Flee();
+		Assert.Equal("AIState_DoNothing", State(victim));
+		victim.SetIsGhostFaceAttemptingToKill(false);
+	}
+
+	[Fact]
+	public void FearRisesAtOnceAndCoolsDownWhileCopsStayCalm()
+	{
+		StartLevel("level1", 1);
+		Victim victim = Find(Victim.VictimType.Jock);
+		victim.StopAI();
+		TapFloor(-3.5f, -3.5f);
+		Fear fear = victim.GetFear();
+		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
+
+		fear.SetHasNoticedLightTurnedOffSinceLastTimeVisited();
+		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
+		fear.SetSeenCorpse();
+		Assert.Equal(Fear.FearState.terrified, fear.GetFearState());
+		Assert.True(fear.HasJustBeenFrightened);
+		fear.SetSeenGhostFace();
+		Assert.Equal(Fear.FearState.terrified, fear.GetFearState());
+
+		Play.Do("wait 5.5");
+		Assert.Equal(Fear.FearState.terrified, fear.GetFearState());
+		Play.Do("wait 1");
+		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
+
+		// turning the light back on after seeing it go off calms a victim down
+		fear.SetSeenLightTurnOff();
+		new FearPolicy_UpdateAfterNoticingLightOffAndTurningItBackOn().Apply(victim);
+		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
+
+		Kill(Find(Victim.VictimType.MaleNerd));
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+		cop.GetFear().SetBumpedIntoGhostFace();
+		Assert.Equal(Fear.FearState.normal, cop.GetFear().GetFearState());
+		Assert.False(cop.GetFear().HasJustBeenFrightened);
+	}
+
+	[Fact]
+	public void VisionSeesInAHalfCircleAheadAndNotThroughWalls()
+	{
+		StartLevel("level1", 1);
+		Victim victim = Find(Victim.VictimType.MaleNerd);
+		victim.StopAI();
+		Vision vision = victim.GetVision();
+		Vector3 at = victim.transform.position;
+		Vector3 ahead = victim.transform.forward;
+		Vector3 side = Vector3.Cross(Vector3.up, ahead);
+		Assert.True(vision.IsPositionInFOV(at + ahead * 3f));
+		Assert.True(vision.IsPositionInFOV(at + side * 3f + ahead * 0.1f));
+		Assert.False(vision.IsPositionInFOV(at - ahead * 3f));
+
+		// in the office: its own switch is in sight, the class room's is behind a wall
+		victim.transform.position = new Vector3(2.5f, 0f, 0f);
+		Assert.True(vision.HasLOSToGameObject(Lamp("principal office").GetComponentInChildren<Switch>().gameObject));
+		Assert.False(vision.HasLOSToGameObject(Lamp("class room").GetComponentInChildren<Switch>().gameObject));
+		// GhostFace in the corridor is seen through the doorway only
+		Assert.False(vision.HasLOSToGameObject(TheGhostFace.gameObject));
+		victim.transform.position = new Vector3(0f, 0f, 1f);
+		Assert.True(vision.HasLOSToGameObject(TheGhostFace.gameObject));
+	}
+
+	[Fact]
+	public void SoundsAreHeardInTheirRoomOrWithinTheirRangeUntilTheyEnd()
+	{
+		StartLevel("level1", 1);
+		Victim cheerleader = Find(Victim.VictimType.Cheerleader);	// class room, (-4, -0.5)
+		Victim jock = Find(Victim.VictimType.Jock);					// class room, (-7.5, 3.5)
+		Victim nerd = Find(Victim.VictimType.MaleNerd);				// office, (2, -0.5)
+		cheerleader.StopAI();
+		jock.StopAI();
+		nerd.StopAI();
+
+		// a scream: the whole room and 8 m around; not the screamer
+		Sound.AddScreamSound(jock);
+		Assert.True(cheerleader.GetHearing().CanHearSomething());
+		Assert.False(jock.GetHearing().CanHearSomething());
+		Assert.False(nerd.GetHearing().CanHearSomething());
+		Play.Do("wait 2.5");
+		Assert.False(cheerleader.GetHearing().CanHearSomething());
+
+		// running footsteps: GhostFace's room (the corridor) and 3 m around
+		TheGhostFace.transform.position = new Vector3(2f, 0f, -2.8f);
+		Sound.AddRunningFootstepsSound(TheGhostFace);
+		Assert.True(nerd.GetHearing().CanHearSomething());
+		Assert.False(cheerleader.GetHearing().CanHearSomething());
+		Assert.Equal(new Vector3(2f, 0f, -2.8f), nerd.GetHearing().GetPositionOfLatestSoundHeard());
+	}
+
+	[Fact]
+	public void VictimsRememberLampsAndCorpses()
+	{
+		StartLevel("level1", 1);
+		Victim jock = Find(Victim.VictimType.Jock);			// class room
+		Victim cheerleader = Find(Victim.VictimType.Cheerleader);	// class room, facing the jock's corner
+		Switch classSwitch = Lamp("class room").GetComponentInChildren<Switch>();
+		Switch officeSwitch = Lamp("principal office").GetComponentInChildren<Switch>();
+		jock.StopAI();
+		cheerleader.StopAI();
+		Assert.True(jock.GetMemory().IsSwitchInMemory(classSwitch));
+		Assert.True(jock.GetMemory().GetRememberedSwitchState(classSwitch));
+		Assert.False(jock.GetMemory().IsSwitchInMemory(officeSwitch));
+
+		// a lamp switched off in sight is remembered off
+		classSwitch.ToggleOnOff(TheGhostFace.gameObject);
+		Assert.False(jock.GetMemory().GetRememberedSwitchState(classSwitch));
+		classSwitch.ToggleOnOff(TheGhostFace.gameObject);
+
+		// the corpse frightens those who see it fall, once
+		Play.Do("wait 6.5");
+		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
+		Kill(jock);
+		Assert.True(RunUntil(() => cheerleader.GetMemory().HasSeenDeadVictimBefore(jock), 4f));
+		Assert.Equal(Fear.FearState.terrified, cheerleader.GetFear().GetFearState());
+		Play.Do("wait 6.5");
+		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
+		cheerleader.SendMessage("ReactToAnyCorpseFoundInRoom");
+		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
+	}
+
+	[Fact]
+	public void UnstickingWithFearStartlesTheFriendFollowedAndTheFollowers()
+	{
+		StartLevel("level1", 1);
+		Victim jock = Find(Victim.VictimType.Jock);
+		Victim cheerleader = Find(Victim.VictimType.Cheerleader);
+		Victim nerd = Find(Victim.VictimType.MaleNerd);
+		Friends friends = jock.GetFriends();
+
+		friends.SetFriendToBeFollowed(cheerleader);
+		friends.AddFollowingFriend(nerd);
+		friends.AddFollowingFriend(nerd);
+		Assert.True(friends.IsFollowingAFriend());
+		Assert.Equal(1, friends.GetNumFriendsFollowing());
+
+		friends.UnStickWithFear();
+		Assert.False(friends.IsFollowingAFriend());
+		Assert.False(friends.IsBeingFollowed());
+		Assert.True(cheerleader.GetFear().HasJustBeenFrightened);
+		Assert.True(nerd.GetFear().HasJustBeenFrightened);
+	}
+}
