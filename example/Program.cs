@@ -22,7 +22,7 @@ public static class Program
 
 	/// <summary>
 	/// Runs one command; returns an error text or null.
-	/// wait S | tap X Y | hold X Y S | drag X1 Y1 X2 Y2 S | key escape | show
+	/// wait S | tap X Y | hold X Y S | drag X1 Y1 X2 Y2 S | pan X1 Y1 X2 Y2 S | key escape | show
 	/// Screen points have their origin top left, as the GUI draws.
 	/// </summary>
 	public static string Run(string line)
@@ -51,14 +51,16 @@ public static class Program
 				UnityPlayer.Frame();
 				return null;
 			case "drag" when n.Length == 5:
+			case "pan" when n.Length == 5:
+				int fingers = word[0] == "pan" ? 2 : 1;
 				int frames = Math.Max(1, (int)Math.Round(n[4] / UnityPlayer.FrameTime));
 				for (int f = 0; f <= frames; f++)
 				{
 					float t = (float)f / frames;
-					Touch(n[0] + (n[2] - n[0]) * t, n[1] + (n[3] - n[1]) * t, true);
+					Touch(n[0] + (n[2] - n[0]) * t, n[1] + (n[3] - n[1]) * t, true, fingers);
 					UnityPlayer.Frame();
 				}
-				Touch(n[2], n[3], false);
+				Touch(n[2], n[3], false, fingers);
 				UnityPlayer.Frame();
 				return null;
 			case "key" when word.Length == 2 && word[1] == "escape":
@@ -74,8 +76,8 @@ public static class Program
 		return "unknown command: " + line;
 	}
 
-	private static void Touch(float x, float y, bool held)
+	private static void Touch(float x, float y, bool held, int fingers = 1)
 	{
-		UnityPlayer.SetMouse(x, Screen.height - y, held);
+		UnityPlayer.SetMouse(x, Screen.height - y, held, fingers);
 	}
 }

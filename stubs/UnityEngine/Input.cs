@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input (mouse button 0 as the one touch, keys) and Screen.
+// Stand-in for the Unity engine (UnityEngine): Input (mouse button 0 as the touch, of one finger or two, keys) and Screen.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         static Vector3 mouse;
         static bool wantHeld, held, down, up;
+        static int fingers = 1;
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return mouse; } }
@@ -16,8 +17,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
-        // one touch while the mouse is held, also on the frame it goes up
-        public static int touchCount { get { return held || up ? 1 : 0; } }
+        // the fingers on the screen while the mouse is held, also on the frame it goes up; they move together
+        public static int touchCount { get { return held || up ? fingers : 0; } }
 
         public static Touch GetTouch(int index)
         {
@@ -28,10 +29,11 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
-        internal static void Set(float x, float y, bool isHeld)
+        internal static void Set(float x, float y, bool isHeld, int fingerCount)
         {
             mouse = new Vector3(x, y, 0);
             wantHeld = isHeld;
+            fingers = fingerCount;
         }
 
         internal static void Press(KeyCode key) { pressed.Add(key); }
@@ -51,6 +53,7 @@ namespace UnityEngine
         {
             mouse = new Vector3(0, 0, 0);
             wantHeld = held = down = up = false;
+            fingers = 1;
             pressed.Clear();
             keysDown.Clear();
             multiTouchEnabled = true;

@@ -137,7 +137,7 @@ namespace UnityEngine
             return list;
         }
 
-        internal static void SetMouse(float x, float y, bool held) { Input.Set(x, y, held); }
+        internal static void SetMouse(float x, float y, bool held, int fingers = 1) { Input.Set(x, y, held, fingers); }
 
         internal static void PressKey(KeyCode key) { Input.Press(key); }
 

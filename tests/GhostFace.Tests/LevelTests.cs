@@ -166,6 +166,16 @@ public class LevelTests : IDisposable
 	}
 
 	[Fact]
+	public void ATwoFingerDragPansTheCameraAndLeavesGhostFaceWhereHeIs()
+	{
+		StartPlaying();
+		Vector3 camera = Camera.main.transform.position, at = Ghost.transform.position;
+		Play.Do("pan 700 400 300 400 0.5");
+		Assert.True(Camera.main.transform.position.x - camera.x > 1f, "camera at " + Camera.main.transform.position.x);
+		Assert.True((Ghost.transform.position - at).magnitude < 0.1f);
+	}
+
+	[Fact]
 	public void TappingASwitchSendsGhostFaceToTurnItsLampOffAndOn()
 	{
 		StartPlaying();
