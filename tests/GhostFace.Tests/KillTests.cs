@@ -248,11 +248,10 @@ public class KillTests
 	}
 
 	[Fact]
-	public void TheGhostWidgetTurnsGhostFaceIntoAGhostUntilTappedAgain()
+	public void TheGhostAndPlayDeadWidgetsChangeGhostFaceUntilTappedAgain()
 	{
 		StartPlaying();
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost"));
-		Assert.DoesNotContain(UnityPlayer.LastFrame, d => d.Text.StartsWith("HUD/Skills/") && !d.Text.StartsWith("HUD/Skills/icon_Ghost"));
 
 		Play.Do("tap 65 570", "wait 1");
 		Assert.True(GhostFace.GetComponent<Visibility>().Invisible);
@@ -265,22 +264,25 @@ public class KillTests
 		Assert.False(GhostFace.GetComponent<Visibility>().Invisible);
 		Assert.All(GhostFace.GetComponentsInChildren<Renderer>(), r => Assert.Equal(1f, r.material.color.a));
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost"));
-	}
 
-	// Updates and draws a power widget that the level's HUD does not hold, as the HUD does.
-	class PowerDriver : MonoBehaviour
-	{
-		internal SpecialPowerWidget widget;
+		// playing dead: he lies down and does not walk, and the other powers wait, until he gets up
+		Play.Do("tap 810 570", "wait 0.5");
+		Assert.True(GhostFace.IsZombie);
+		Assert.True(GhostFace.animation.IsPlaying("Ghostface_Dead"));
+		Assert.True(Play.Shows("HUD/Skills/icon_playDead_Green"));
+		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Gray"));
+		Tap(new Vector3(1f, 0f, 2f));
+		Play.Do("wait 1");
+		Assert.Equal(new Vector3(0f, 0f, -3.5f), GhostFace.transform.position);
 
-		void Update()
-		{
-			widget.Update(Time.deltaTime);
-		}
-
-		void OnGUI()
-		{
-			widget.Draw();
-		}
+		Play.Do("tap 810 570", "wait 0.1");
+		Assert.True(GhostFace.animation.IsPlaying("Ghostface_Gets_up"));
+		Play.Do("wait 2");
+		Assert.False(GhostFace.IsZombie);
+		Assert.True(Play.Shows("HUD/Skills/icon_Sound"));
+		Tap(new Vector3(1f, 0f, 2f));
+		Play.Do("wait 1");
+		Assert.NotEqual(new Vector3(0f, 0f, -3.5f), GhostFace.transform.position);
 	}
 
 	[Fact]
@@ -298,25 +300,23 @@ public class KillTests
 		Play.Do("wait 0.2", "tap 65 570", "wait 0.2", "tap 65 570", "wait 0.2", "tap 65 570", "wait 0.2");
 		Assert.True(SpecialPower_Ghost.Instance.IsActive());
 
-		// the spectre: active for its time, then grey until its refresh time has passed
-		SpecialPowerWidget spectre = new SpecialPower_Spectre();
-		new GameObject("Spectre").AddComponent<PowerDriver>().widget = spectre;
-		Play.Do("wait 0.1");
+		// the spectre: a creepy sound around GhostFace that a victim near him hears, active for its time,
+		// then grey until its refresh time has passed
+		Victim jock = VictimOfType(Victim.VictimType.Jock);
+		jock.transform.position = GhostFace.transform.position + new Vector3(-3f, 0f, 0f);
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound"));
-		spectre.OnActivated(spectre);
+		Play.Do("tap 150 570", "wait 0.1");
+		Assert.Equal(typeof(SoundSource), jock.GetHearing().GetSoundSource().GetType());
 		Play.Do("wait 9");
-		Assert.True(spectre.IsActive());
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Green"));
 		Play.Do("wait 2");
-		Assert.False(spectre.IsActive());
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Gray"));
-		Play.Do("wait 38");
-		spectre.OnActivated(spectre);
-		Assert.False(spectre.IsActive());
+		Play.Do("wait 38", "tap 150 570", "wait 0.1");
+		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Gray"));
 		Play.Do("wait 3");
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound"));
-		spectre.OnActivated(spectre);
-		Assert.True(spectre.IsActive());
+		Play.Do("tap 150 570", "wait 0.1");
+		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Green"));
 	}
 
 	[Fact]

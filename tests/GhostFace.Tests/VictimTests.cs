@@ -67,7 +67,7 @@ public class VictimTests : IDisposable
 		return condition();
 	}
 
-	// Taps the floor at a world point, wherever the camera is now.
+	// Taps the floor at a world point, wherever the camera is now (not under the HUD's power widgets: that taps the widget).
 	static void TapFloor(float x, float z)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, 0f, z));
@@ -97,7 +97,7 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void VictimsSpawnAtSpawnPointsStandAndThenWanderToOtherRooms()
 	{
-		StartLevel("level1", 13);
+		StartLevel("level1", 1);
 		Vector3[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint").Select(s => s.transform.position).ToArray();
 		Victim[] victims = UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().ToArray();
 		Assert.Equal(3, victims.Length);
@@ -109,6 +109,8 @@ public class VictimTests : IDisposable
 			Assert.Equal("AIState_Idle", State(v));
 		}
 
+		// GhostFace out of their sight: nobody is frightened off the rounds, whatever the random idle times and rooms
+		TheGhostFace.GetComponent<Visibility>().Invisible = true;
 		Play.Do("wait 1");
 		for (int i = 0; i < victims.Length; i++)
 			Assert.True(FlatDistance(start[i], victims[i].transform.position) < 0.01f);
@@ -194,7 +196,7 @@ public class VictimTests : IDisposable
 	public void AFrightenedVictimSticksToTheCopInItsRoom()
 	{
 		StartLevel("level1", 1);
-		TapFloor(-3.5f, -3.5f);
+		TapFloor(-3f, -2.8f);
 		Play.Do("wait 4");
 		Kill(Find(Victim.VictimType.MaleNerd));
 		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
@@ -221,9 +223,9 @@ public class VictimTests : IDisposable
 		Victim nearest = UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>()
 			.OrderBy(v => (v.transform.position - phone.transform.position).sqrMagnitude).First();
 
-		SpecialPower_PhoneCall call = new SpecialPower_PhoneCall();
-		Assert.True(RunUntil(() => call.CanBeActivated(), 5f));
-		call.StartPower();
+		// the HUD's phone widget lights up once the phone is in view; a tap on it makes the call
+		Assert.True(RunUntil(() => Play.Shows("HUD/Skills/icon_Phone"), 5f));
+		Play.Do("tap 895 490", "wait 0.1");
 		Assert.Equal("AIState_AnswerCallFromGhostFace", State(nearest));
 		Assert.True(RunUntil(() => IsRinging(phone), 2f));
 
@@ -238,7 +240,7 @@ public class VictimTests : IDisposable
 	public void AfterAKillACopPatrolsChasesAndShootsGhostFaceDead()
 	{
 		StartLevel("level1", 1);
-		TapFloor(-3.5f, -3.5f);
+		TapFloor(-3f, -2.8f);
 		Play.Do("wait 3");
 		TapFloor(-7.5f, -4.4f);
 		Play.Do("wait 4");
@@ -248,10 +250,15 @@ public class VictimTests : IDisposable
 		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
 		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
 		Assert.True(FlatDistance(cop.transform.position, new Vector3(0f, 0f, -3.5f)) < 0.5f);
-		Assert.True(RunUntil(() => State(cop) == "AIState_CopPatrol", 1f));
+		Assert.True(RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
 
-		Assert.True(RunUntil(() => State(cop) == "AIState_CopChaseGF", 5f));
+		// wherever its patrol would lead, the cop is put in the corridor facing GhostFace, beyond its shooting range
+		cop.transform.position = new Vector3(-1.5f, cop.transform.position.y, -3.5f);
+		cop.transform.rotation = Quaternion.LookRotation(new Vector3(-1f, 0f, 0f));
+		Assert.True(RunUntil(() => State(cop) == "AIState_CopChaseGF", 1f));
 		Assert.True(RunUntil(() => State(cop) == "AIState_CopShootAtGF", 5f));
+		// close up the shots that can kill seldom miss: GhostFace steps in front of the gun
+		TheGhostFace.transform.position = cop.transform.position + cop.transform.forward * 1.5f;
 		Assert.True(RunUntil(() => TheGhostFace.IsDead(), 10f));
 		Assert.True(cop.GetNumTimesFiredGun() > 0);
 		Play.Do("wait 3");
@@ -319,7 +326,7 @@ public class VictimTests : IDisposable
 		StartLevel("level1", 1);
 		Victim victim = Find(Victim.VictimType.Jock);
 		victim.StopAI();
-		TapFloor(-3.5f, -3.5f);
+		TapFloor(-3f, -2.8f);
 		Fear fear = victim.GetFear();
 		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
 

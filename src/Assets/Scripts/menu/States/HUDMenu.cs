@@ -135,6 +135,9 @@ public class HUDMenu : Menu
         AddWidget(multiplyCountText);
 
         skillWidgets[(int)SpecialPower.Invisibility] = new SpecialPower_Ghost();
+        skillWidgets[(int)SpecialPower.Spectre] = new SpecialPower_Spectre();
+        skillWidgets[(int)SpecialPower.Zombie] = new SpecialPower_Zombie();
+        skillWidgets[(int)SpecialPower.PhoneCall] = new SpecialPower_PhoneCall();
         for (int i = 0; i < 4; i++)
         {
             if (skillWidgets[i] != null)
