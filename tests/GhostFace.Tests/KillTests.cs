@@ -10,8 +10,7 @@ public class KillTests
 	// Level 1 from its loading screen: a tap starts play, or shows the second tip the first time.
 	static void StartPlaying()
 	{
-		UnityEngine.Random.Seed(1);
-		Play.Start("level1");
+		Play.Start("level1", 1);
 		Play.Do("wait 1", "tap 480 320", "wait 0.1");
 		if (GameStateManager.Instance.CurrentState != GameStateManager.GameState.Play)
 			Play.Do("tap 480 320", "wait 0.1");

@@ -8,8 +8,10 @@ internal static class Play
 {
 	internal static readonly List<string> Log = new List<string>();
 
-	internal static void Start(string scene)
+	// The scene as the start loads it, with its random choices (victims' spawn points...) fixed by the seed.
+	internal static void Start(string scene, int seed = 0)
 	{
+		UnityEngine.Random.Seed(seed);
 		UnityPlayer.Reset();
 		Scenes.Register();
 		Log.Clear();

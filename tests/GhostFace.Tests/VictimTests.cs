@@ -24,8 +24,7 @@ public class VictimTests : IDisposable
 	{
 		Settings.Instance.ShownTips.Clear();
 		Settings.Instance.Global.FirstLevelPlayed = false;
-		UnityEngine.Random.Seed(seed);
-		Play.Start(scene);
+		Play.Start(scene, seed);
 		Play.Do("wait 1", "tap 480 320", "wait 0.5", "tap 480 320");
 	}
 
