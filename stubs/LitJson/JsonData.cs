@@ -41,22 +41,15 @@ namespace LitJson
         {
             get
             {
-                if (node is JsonArray array)
-                    return array.Count;
-                if (node is JsonObject obj)
-                    return obj.Count;
-                throw new InvalidOperationException("JsonData is not a list or an object");
+                if (!(node is JsonArray array))
+                    throw new InvalidOperationException("JsonData is not an array");
+                return array.Count;
             }
         }
 
         public string ToJson()
         {
             return node == null ? "null" : node.ToJsonString();
-        }
-
-        public override string ToString()
-        {
-            return ToJson();
         }
 
         public static explicit operator bool(JsonData data)
@@ -67,11 +60,6 @@ namespace LitJson
         public static explicit operator int(JsonData data)
         {
             return Value(data).GetValue<int>();
-        }
-
-        public static explicit operator string(JsonData data)
-        {
-            return Value(data).GetValue<string>();
         }
 
         private static JsonValue Value(JsonData data)

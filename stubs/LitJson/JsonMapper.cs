@@ -9,16 +9,9 @@ namespace LitJson
         // public fields are what the game's data types hold; enums stay numbers, as LitJson writes them
         internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
 
-        public static string ToJson(object obj)
-        {
-            if (obj == null)
-                return "null";
-            return JsonSerializer.Serialize(obj, obj.GetType(), Options);
-        }
-
         public static void ToJson(object obj, JsonWriter writer)
         {
-            writer.WriteRaw(ToJson(obj));
+            writer.WriteRaw(obj == null ? "null" : JsonSerializer.Serialize(obj, obj.GetType(), Options));
         }
 
         public static JsonData ToObject(string json)

@@ -22,7 +22,7 @@ namespace UnityEngine
 				foreach (Object o in FindObjectsOfType(typeof(Camera)))
 				{
 					Camera c = o as Camera;
-					if (c != null && c.enabled && c.gameObject.active && c.CompareTag("MainCamera")) return c;
+					if (c != null && c.enabled && c.CompareTag("MainCamera")) return c;
 				}
 				return null;
 			}

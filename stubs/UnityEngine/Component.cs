@@ -33,8 +33,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
 
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+        internal void SendMessage(string methodName) { owner.SendMessage(methodName); }
+        internal void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

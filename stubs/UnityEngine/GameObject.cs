@@ -11,7 +11,7 @@ namespace UnityEngine
         internal bool isActive = true;
 
         public string tag = "Untagged";
-        public int layer;
+        internal int layer;
 
         public GameObject(string name)
         {
@@ -81,9 +81,9 @@ namespace UnityEngine
             return false;
         }
 
-        public void SendMessage(string methodName) { UnityPlayer.Send(this, methodName, null, false); }
+        internal void SendMessage(string methodName) { UnityPlayer.Send(this, methodName, null, false); }
 
-        public void SendMessage(string methodName, object value) { UnityPlayer.Send(this, methodName, value, true); }
+        internal void SendMessage(string methodName, object value) { UnityPlayer.Send(this, methodName, value, true); }
 
         // by name, or by path "a/b" of child names
         public static GameObject Find(string name)

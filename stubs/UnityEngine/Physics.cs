@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
+		internal bool isTrigger;
 
 		// world axis-aligned bounds
 		public Bounds bounds { get { return WorldBounds(); } }
@@ -31,30 +30,16 @@ namespace UnityEngine
 			return b;
 		}
 
-		// enabled, not destroyed, on an active object
-		internal bool Live { get { return this != null && enabled && gameObject != null && gameObject.activeInHierarchy; } }
+		// not destroyed, on an active object
+		internal bool Live { get { return this != null && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-		public Vector3 size = Vector3.One;
+		internal Vector3 center;
+		internal Vector3 size = Vector3.One;
 
 		internal override Bounds WorldBounds() { return BoxBounds(center, size, true); }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-
-		internal override Bounds WorldBounds()
-		{
-			Vector3 s = transform.lossyScale;
-			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-			Vector3 c = transform.position + Quaternion.Rotate(transform.rotation, Vector3.Scale(center, s));
-			return new Bounds(c, Vector3.One * (2f * r));
-		}
 	}
 
 	// upright along local y
@@ -62,7 +47,7 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public float radius = 0.5f;
-		public float height = 2f;
+		internal float height = 2f;
 
 		internal override Bounds WorldBounds()
 		{
@@ -73,9 +58,9 @@ namespace UnityEngine
 	// a capsule that always stands upright
 	public class CharacterController : Collider
 	{
-		public Vector3 center;
+		internal Vector3 center;
 		public float radius = 0.5f;
-		public float height = 2f;
+		internal float height = 2f;
 		Vector3 m_velocity;
 
 		public Vector3 velocity { get { return m_velocity; } }

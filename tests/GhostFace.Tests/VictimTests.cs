@@ -40,7 +40,7 @@ public class VictimTests : IDisposable
 
 	static string State(Victim victim)
 	{
-		object state = typeof(VictimStateMachine).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(victim.GetStateMachine());
+		object state = CurrentState(victim);
 		return state == null ? null : state.GetType().Name;
 	}
 

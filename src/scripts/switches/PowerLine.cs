@@ -23,20 +23,9 @@ public class PowerLine : SwitchableObject
             {
                 continue;
             }
-            Switch lampSwitch = lamp.GetComponentInChildren<Switch>();
-            if (lampSwitch != null)
-            {
-                lampSwitch.ToggleOnOff(switchOperator);
-            }
-            else
-            {
-                lamp.SwitchOff(switchOperator);
-            }
+            lamp.GetComponentInChildren<Switch>().ToggleOnOff(switchOperator);
         }
 
-        if (GameStateManager.Instance != null)
-        {
-            GameStateManager.Instance.ShowTip(TipMenu.Tip.CutPowerLine);
-        }
+        GameStateManager.Instance.ShowTip(TipMenu.Tip.CutPowerLine);
     }
 }

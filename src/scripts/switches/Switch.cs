@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-// A switch (tagged "switch") on, or a child of, the object it turns on and off (its lamp).
+// A switch (tagged "switch"), a child of the object it turns on and off (its lamp).
 public class Switch : MonoBehaviour
 {
     private SwitchableObject attachedObject;
@@ -11,10 +11,6 @@ public class Switch : MonoBehaviour
     public SwitchableObject GetAttachedObject()
     {
         if (attachedObject == null)
-        {
-            attachedObject = GetComponent<SwitchableObject>();
-        }
-        if (attachedObject == null && transform.parent != null)
         {
             attachedObject = transform.parent.GetComponent<SwitchableObject>();
         }

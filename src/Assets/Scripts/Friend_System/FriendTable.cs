@@ -49,16 +49,6 @@ public class FriendTable
 		}
 
 
-
-
-
-
-
-
-
-
-
-
 	}
 
 	public enum FriendType{friend = 0, enemy = 1, indifferent = 2}

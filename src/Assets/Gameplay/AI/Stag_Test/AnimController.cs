@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Base of the characters' animation controllers: picks idle, walk or run from the speed
-// the character moves at, and plays the actions both GhostFace and the victims perform.
+// the character moves at; the actions both GhostFace and the victims perform are their own.
 public abstract class AnimController : MonoBehaviour {
 	protected float minWalkSpeed = 0.1f;	// below this the character stands idle
 	protected float minRunSpeed = 1.5f;		// from this on the character runs
@@ -23,19 +23,8 @@ public abstract class AnimController : MonoBehaviour {
 		SetAnimationBasedOnSpeed(0f);
 	}
 
-	public virtual void OperateSwitch() {
-		animation.CrossFade("Victim_Lightswitch");
-	}
-
-	public virtual float GetLengthOfOperateSwitch() {
-		return animation["Victim_Lightswitch"].length * 0.5f;
-	}
-
-	public virtual void MakePhoneCall() {
-		animation.CrossFade("Ghostface_PickupPhone");
-	}
-
-	public virtual float GetLengthOfMakePhoneCall() {
-		return animation["Ghostface_PickupPhone"].length;
-	}
+	public abstract void OperateSwitch();
+	public abstract float GetLengthOfOperateSwitch();
+	public abstract void MakePhoneCall();
+	public abstract float GetLengthOfMakePhoneCall();
 }
