@@ -25,6 +25,9 @@ public static class LevelScene
 
 	public static void Build(int level)
 	{
+		// First, as in the menus: the objects update in this order, and GhostFace reads this frame's touch from it
+		new GameObject("InputManager").AddComponent<InputManager>();
+
 		// The floor plan
 		Box("Floor", "floor", "floor", new Vector3(0f, -0.5f, 0f), new Vector3(18f, 1f, 10f), false);
 		Room("class room", -6f, -2f, 6f, 7f);
@@ -85,8 +88,6 @@ public static class LevelScene
 		camera.transform.position = GhostFaceStart + new Vector3(-2.5f, 4.3f, -3.8f);
 		camera.transform.rotation = new Quaternion(0.3f, 0.2f, -0.1f, 0.9f);
 		camera.AddComponent<CameraBehaviour>().followTarget = ghostFace.transform;
-
-		new GameObject("InputManager").AddComponent<InputManager>();
 
 		// The level's rules: Score first, GameStateManager reads it
 		GameObject runner = new GameObject("LevelRunner");

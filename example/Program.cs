@@ -1,17 +1,18 @@
 // The start: does the Unity player's part. It fills the scene table, loads the first scene and runs
-// frames at 30 per second of game time between the commands it reads from standard input.
+// frames at 30 per second of game time between the commands it reads from standard input, until the
+// input ends or the game quits.
 using System;
 using System.Globalization;
 using UnityEngine;
 
 public static class Program
 {
-	public static int Main(string[] args)
+	public static int Main()
 	{
 		Scenes.Register();
-		UnityPlayer.Load(args.Length > 0 ? args[0] : "splash");
+		UnityPlayer.Load("splash");
 		string line;
-		while ((line = Console.ReadLine()) != null)
+		while (!UnityPlayer.HasQuit && (line = Console.ReadLine()) != null)
 		{
 			string error = Run(line);
 			if (error != null)

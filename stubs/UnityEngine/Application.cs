@@ -27,7 +27,12 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { UnityPlayer.Log("Application.OpenURL " + url); }
 
-        public static void Quit() { UnityPlayer.Log("Application.Quit"); }
+        // the player stops after this frame
+        public static void Quit()
+        {
+            UnityPlayer.Log("Application.Quit");
+            UnityPlayer.HasQuit = true;
+        }
     }
 
     public sealed class AsyncOperation

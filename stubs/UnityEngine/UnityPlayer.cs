@@ -28,6 +28,7 @@ namespace UnityEngine
         internal static readonly List<Object> Objects = new List<Object>();  // GameObjects and components, in creation order
         internal static bool Building;     // a scene build is running: Awake waits for its end
         internal static int LoadedLevel = -1;
+        internal static bool HasQuit;      // the game has quit: no frame runs any more
 
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly List<Object> pendingDestroy = new List<Object>();
@@ -79,6 +80,7 @@ namespace UnityEngine
             Building = false;
             reported.Clear();
             LoadedLevel = -1;
+            HasQuit = false;
             pendingLoad = null;
             Time.Clear();
             Input.Clear();
@@ -97,6 +99,7 @@ namespace UnityEngine
 
         internal static void Frame()
         {
+            if (HasQuit) return;
             Time.Advance();
             Input.NextFrame();
             // components added during the frame are not started yet: they start next frame

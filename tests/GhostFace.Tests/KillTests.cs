@@ -227,11 +227,10 @@ public class KillTests
 		Victim cheerleader = VictimOfType(Victim.VictimType.Cheerleader);
 		Victim jock = VictimOfType(Victim.VictimType.Jock);
 
-		Kill(nerd);											// in the principal office
+		Kill(nerd);											// in the principal office, unseen
 		Assert.Contains("Principal Office", BonusTitles(score));
 		Assert.DoesNotContain("Detention", BonusTitles(score));
-		Assert.Contains("Sneaky", BonusTitles(score));
-		Assert.DoesNotContain("In the Dark", BonusTitles(score));
+		Assert.DoesNotContain("Sneaky", BonusTitles(score));	// a bonus the game leaves out
 
 		Assert.Same(jock.GetCurrentRoom(), cheerleader.GetCurrentRoom());
 		Kill(cheerleader);									// the jock still alive in her room
@@ -242,7 +241,7 @@ public class KillTests
 		MoveDeadVictim(jock, new Vector3(6f, 0f, 2f));		// into the dark fitness room
 		Kill(jock);
 		Assert.Contains("Workout", BonusTitles(score));
-		Assert.Contains("In the Dark", BonusTitles(score));
+		Assert.DoesNotContain("In the Dark", BonusTitles(score));	// left out too
 		Assert.DoesNotContain("Jock Shock", BonusTitles(score));
 	}
 
@@ -264,15 +263,18 @@ public class KillTests
 		Assert.All(GhostFace.GetComponentsInChildren<Renderer>(), r => Assert.Equal(1f, r.material.color.a));
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost"));
 
-		// playing dead: he lies down and does not walk, and the other powers wait, until he gets up
+		// playing dead: he lies down where he walked and does not walk on, and the other powers wait, until he gets up
+		Tap(new Vector3(2f, 0f, -3f));
 		Play.Do("tap 810 570", "wait 0.5");
+		Vector3 lying = GhostFace.transform.position;
+		Assert.NotEqual(new Vector3(0f, 0f, -3.5f), lying);
 		Assert.True(GhostFace.IsZombie);
 		Assert.True(GhostFace.animation.IsPlaying("Ghostface_Dead"));
 		Assert.True(Play.Shows("HUD/Skills/icon_playDead_Green"));
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Gray"));
 		Tap(new Vector3(1f, 0f, 2f));
 		Play.Do("wait 1");
-		Assert.Equal(new Vector3(0f, 0f, -3.5f), GhostFace.transform.position);
+		Assert.Equal(lying, GhostFace.transform.position);
 
 		Play.Do("tap 810 570", "wait 0.1");
 		Assert.True(GhostFace.animation.IsPlaying("Ghostface_Gets_up"));
@@ -281,7 +283,7 @@ public class KillTests
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound"));
 		Tap(new Vector3(1f, 0f, 2f));
 		Play.Do("wait 1");
-		Assert.NotEqual(new Vector3(0f, 0f, -3.5f), GhostFace.transform.position);
+		Assert.NotEqual(lying, GhostFace.transform.position);
 	}
 
 	[Fact]

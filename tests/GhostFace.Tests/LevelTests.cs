@@ -129,10 +129,11 @@ public class LevelTests : IDisposable
 	public void ATapOnTheFloorWalksGhostFaceAroundTheWallsAndTheCameraAndMapFollow()
 	{
 		StartPlaying();
-		Play.Do("wait 0.3");
-		Rect startOnMap = Drawn("HUD/Map_Indicator");
+		Play.Do("wait 3.5");	// the map the level opens with has closed
 		Vector3 classRoom = new Vector3(-6f, 0f, 2f);	// behind the wall: the way is through two doorways
-		Play.Do("tap " + At(classRoom), "wait 11");
+		Play.Do("tap " + At(classRoom), "tap 50 25", "wait 0.6");	// the map button right after: both taps act
+		Rect startOnMap = Drawn("HUD/Map_Indicator");
+		Play.Do("wait 11");
 		Vector3 at = Ghost.transform.position;
 		Assert.True((at - classRoom).magnitude < 0.5f, "GhostFace at " + at.x + "," + at.z);
 		Assert.Equal("class room", Ghost.GetCurrentRoom().GetComponent<Room>().roomName);

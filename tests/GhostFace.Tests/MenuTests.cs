@@ -1,17 +1,35 @@
+using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests
 {
+	// The start as a user runs it: the splash screens fade into the main menu, whose back key quits the game and ends the start.
 	[Fact]
-	public void TheSplashScreensFadeAndTheMenuFollows()
+	public void TheStartFadesTheSplashIntoTheMenuAndEndsWhenTheBackKeyQuits()
 	{
-		Play.Start("splash");
-		Play.Do("wait 0.3");
-		Assert.True(Play.Shows("Menu/texture_logo_scream"));
-		Play.Do("wait 3");
+		Play.Start("menu");
+		TextReader input = Console.In;
+		TextWriter output = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetIn(new StringReader("wait 0.3\nshow\nwait 3\nkey escape\nshow\n"));
+		Console.SetOut(printed);
+		try
+		{
+			Program.Main();
+		}
+		finally
+		{
+			Console.SetIn(input);
+			Console.SetOut(output);
+		}
+		Assert.Contains("texture \"Menu/texture_logo_scream\"", printed.ToString());
+		Assert.DoesNotContain("label \"Play\"", printed.ToString());	// the last show is not read
 		Assert.Equal("menu", Play.Scene);
 		Assert.True(Play.Shows("Play"));
+		Assert.Equal("Application.Quit", Play.Log.Last());
 	}
 
 	[Fact]
@@ -32,8 +50,8 @@ public class MenuTests
 		Assert.Equal(0, Settings.Instance.Global.MusicVolume);
 		Play.Do("tap 255 600", "wait 1");
 		Assert.Contains("\"MusicVolume\":0", PlayerPrefs.GetString("settings"));
-		Play.Do("tap 480 400", "wait 1", "tap 686 600", "wait 1");
-		Assert.Equal(70, Settings.Instance.Global.MusicVolume);
+		Play.Do("tap 480 400", "wait 1", "tap 686 600", "wait 1", "tap 255 600", "wait 1");
+		Assert.Contains("\"MusicVolume\":70,\"SoundFXVolume\":50", PlayerPrefs.GetString("settings"));
 	}
 
 	[Fact]

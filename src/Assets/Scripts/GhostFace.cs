@@ -282,7 +282,7 @@ public class GhostFace : MonoBehaviour
                 else
                 {
                     Ray ray = Camera.main.ScreenPointToRay(InputManager.getTouchLocation());
-                    if(Physics.Raycast(ray,out touchPoint, 1000.0f, mask))
+                    if(!IsZombie && Physics.Raycast(ray,out touchPoint, 1000.0f, mask))
                     {
                         if (PerformClickAction(touchPoint))
                         {

@@ -422,8 +422,6 @@ public class Score : MonoBehaviour
 	
 	private void ScoreBonuses(Victim victim)
 	{
-		ScoreBonus_InTheDark(victim);
-		ScoreBonus_Sneaky(victim);
 		ScoreBonus_QuickKill(victim);
 		ScoreBonus_LighteningFastKill(victim);
 		ScoreBonus_BigManOnCampus(victim);

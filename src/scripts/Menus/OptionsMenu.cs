@@ -257,6 +257,7 @@ public class OptionsMenu : Menu
 
         SoundFile.changeMusicVolume();
         SoundFile.changeFXVolume();
+        soundChanged = true;
 	}
 
 	public void PreviousKillStyle(Widget sender)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /*
  * The default state of a victim. The following behaviours are represented by this state:
@@ -100,33 +99,7 @@ public class AIState_Idle: IState<Victim>
 		timeSpentIdling = 0f;
 		timeToIdle = UnityEngine.Random.Range(minIdleTime, maxIdleTime);
 		
-		Collider room = GetRandomOtherRoom(victim.GetCurrentRoom());
-		if (room != null)
-		{
-			moveTarget = RoomQueries.GetRandomPositionInRoom(room);
-			victim.MoveToTarget(moveTarget);
-		}
-	}
-	
-	// a random room other than the given one that is not a corridor (the given room if there is no other)
-	private Collider GetRandomOtherRoom(Collider roomToExclude)
-	{
-		List<Collider> otherRooms = new List<Collider>();
-		
-		foreach (GameObject room in GameObject.FindGameObjectsWithTag("room"))
-		{
-			Room roomInfo = room.GetComponent<Room>();
-			
-			if (room.collider != roomToExclude && (roomInfo == null || roomInfo.roomName != "corridor"))
-			{
-				otherRooms.Add(room.collider);
-			}
-		}
-		
-		if (otherRooms.Count == 0)
-		{
-			return roomToExclude;
-		}
-		return otherRooms[UnityEngine.Random.Range(0, otherRooms.Count)];
+		moveTarget = RoomQueries.GetRandomPositionInRandomOtherRoomExcludingCorridors(victim.GetCurrentRoom());
+		victim.MoveToTarget(moveTarget);
 	}
 }
