@@ -48,7 +48,7 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;

@@ -11,7 +11,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return mouse; } }
-        public static bool multiTouchEnabled { get; set; } = true;
+        public static bool multiTouchEnabled { get; internal set; } = true;
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButton(int button) { return button == 0 && held; }

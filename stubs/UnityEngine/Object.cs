@@ -13,7 +13,7 @@ namespace UnityEngine
         internal bool destroyPending;  // goes at the end of the frame
         internal string path;          // resource path of a loaded asset
 
-        public Object() { id = NextId(); }
+        protected Object() { id = NextId(); }
 
         internal static int NextId() { return ++nextId; }
 

@@ -30,6 +30,12 @@ namespace UnityEngine
 			return b;
 		}
 
+		// an upright capsule's box: as wide as the capsule, at least as high
+		internal Bounds CapsuleBounds(Vector3 center, float radius, float height, bool turn)
+		{
+			return BoxBounds(center, new Vector3(2f * radius, Math.Max(height, 2f * radius), 2f * radius), turn);
+		}
+
 		// not destroyed, on an active object
 		internal bool Live { get { return this != null && gameObject != null && gameObject.activeInHierarchy; } }
 	}
@@ -49,10 +55,7 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		internal float height = 2f;
 
-		internal override Bounds WorldBounds()
-		{
-			return BoxBounds(center, new Vector3(2f * radius, Math.Max(height, 2f * radius), 2f * radius), true);
-		}
+		internal override Bounds WorldBounds() { return CapsuleBounds(center, radius, height, true); }
 	}
 
 	// a capsule that always stands upright
@@ -65,10 +68,7 @@ namespace UnityEngine
 
 		public Vector3 velocity { get { return m_velocity; } }
 
-		internal override Bounds WorldBounds()
-		{
-			return BoxBounds(center, new Vector3(2f * radius, Math.Max(height, 2f * radius), 2f * radius), false);
-		}
+		internal override Bounds WorldBounds() { return CapsuleBounds(center, radius, height, false); }
 
 		// moves along the ground plane by speed per second, sliding along the colliders it would walk into
 		public bool SimpleMove(Vector3 speed)

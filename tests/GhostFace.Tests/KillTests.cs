@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,44 +6,9 @@ using Xunit;
 // Kills (chase, slash QTE, score events), special powers and tips, played through the level scene.
 public class KillTests
 {
-	// Level 1 from its loading screen: a tap starts play, or shows the second tip the first time.
-	static void StartPlaying()
-	{
-		Play.Start("level1", 1);
-		Play.Do("wait 1", "tap 480 320", "wait 0.1");
-		if (GameStateManager.Instance.CurrentState != GameStateManager.GameState.Play)
-			Play.Do("tap 480 320", "wait 0.1");
-		Play.Do("wait 0.4");
-	}
-
-	static void Tap(Vector3 world)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		Play.Do(string.Format(CultureInfo.InvariantCulture, "tap {0:0} {1:0}", p.x, Screen.height - p.y));
-	}
-
-	static Victim VictimOfType(Victim.VictimType type)
-	{
-		return Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().First(v => v.victimType == type);
-	}
-
-	static GhostFace GhostFace
-	{
-		get { return GameObject.Find("GhostFace").GetComponent<GhostFace>(); }
-	}
-
 	static IEnumerable<string> BonusTitles(Score score)
 	{
 		return score.ScoreEntries.Last().bonusScores.Select(b => b.text);
-	}
-
-	// The last kill's score event as the score scores it: the victim dies where it stands.
-	static Score.ScoreEventEntry Kill(Victim victim)
-	{
-		Score score = GameStateManager.Instance.Score;
-		victim.SetDead();
-		score.ScoreVictimKilled(victim);
-		return score.ScoreEntries.Last();
 	}
 
 	// A QTE left open by a failing test would hold GhostFace in the next ones.
@@ -68,12 +32,12 @@ public class KillTests
 		Settings.Instance.Global.QteTipShown = false;	// the first QTE: one swipe to the right, shown by a hand, with no time limit
 		try
 		{
-			StartPlaying();
-			Victim nerd = VictimOfType(Victim.VictimType.MaleNerd);
-			Tap(nerd.transform.position + new Vector3(0f, 1.6f, 0f));
+			Play.StartPlaying(1);
+			Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
+			Play.Do(Play.TapAt(nerd.transform.position + new Vector3(0f, 1.6f, 0f)));
 			Play.Do("wait 0.1");
-			Assert.Equal("State_FollowTargetVictim", GhostFace.GetStateName());
-			Assert.Same(nerd, GhostFace.GetTargetVictim());
+			Assert.Equal("State_FollowTargetVictim", Play.GhostFace.GetStateName());
+			Assert.Same(nerd, Play.GhostFace.GetTargetVictim());
 
 			Play.Do("wait 6");
 			Assert.True(SlashVictimQTE.IsActive());
@@ -111,9 +75,9 @@ public class KillTests
 		Settings.Instance.Global.QteTipShown = true;
 		try
 		{
-			StartPlaying();
-			Victim nerd = VictimOfType(Victim.VictimType.MaleNerd);
-			Tap(nerd.transform.position + new Vector3(0f, 1.6f, 0f));
+			Play.StartPlaying(1);
+			Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
+			Play.Do(Play.TapAt(nerd.transform.position + new Vector3(0f, 1.6f, 0f)));
 			Play.Do("wait 3");
 			Assert.True(SlashVictimQTE.IsActive());
 			Assert.False(Play.Shows("QTE/hand"));
@@ -124,16 +88,16 @@ public class KillTests
 			Assert.False(SlashVictimQTE.IsActive());
 			Assert.True(Play.Shows("Missed!"));
 			Assert.False(nerd.GetFear().IsDead());
-			Assert.Null(GhostFace.GetTargetVictim());
+			Assert.Null(Play.GhostFace.GetTargetVictim());
 
-			Vector3 frozenAt = GhostFace.transform.position;
-			Tap(new Vector3(1f, 0f, 2f));
+			Vector3 frozenAt = Play.GhostFace.transform.position;
+			Play.Do(Play.TapAt(new Vector3(1f, 0f, 2f)));
 			Play.Do("wait 1");
-			Assert.Equal(frozenAt, GhostFace.transform.position);
+			Assert.Equal(frozenAt, Play.GhostFace.transform.position);
 			Play.Do("wait 1");
-			Tap(new Vector3(1f, 0f, 2f));
+			Play.Do(Play.TapAt(new Vector3(1f, 0f, 2f)));
 			Play.Do("wait 1");
-			Assert.NotEqual(frozenAt, GhostFace.transform.position);
+			Assert.NotEqual(frozenAt, Play.GhostFace.transform.position);
 		}
 		finally
 		{
@@ -164,7 +128,7 @@ public class KillTests
 	[Fact]
 	public void ASwipeCountsInTheAskedDirectionBeforeItTimesOut()
 	{
-		StartPlaying();
+		Play.StartPlaying(1);
 		Assert.True(Swipe(1, QTESwipe.QTEFlipType.None, "drag 316 341 642 351 0.3").GestureDone);				// right, a little down
 		Assert.True(Swipe(1, QTESwipe.QTEFlipType.None, "drag 316 341 642 321 0.3").GestureDone);				// right, a little up
 		Assert.False(Swipe(1, QTESwipe.QTEFlipType.None, "drag 642 341 316 341 0.3").GestureDone);				// left
@@ -185,23 +149,23 @@ public class KillTests
 	[Fact]
 	public void AKillScoresItsEventAndBonusesTimesTheMultiplier()
 	{
-		StartPlaying();
+		Play.StartPlaying(1);
 		Score score = GameStateManager.Instance.Score;
 
-		Score.ScoreEventEntry first = Kill(VictimOfType(Victim.VictimType.MaleNerd));
+		Score.ScoreEventEntry first = Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
 		Assert.Equal(1, first.multiplier);
 		Assert.Equal(first.TotalScore(), score.TotalScore);
 		Assert.Equal(2, score.ScoreMultiplier);
 
 		Play.Do("wait 1");
-		Score.ScoreEventEntry second = Kill(VictimOfType(Victim.VictimType.Cheerleader));
+		Score.ScoreEventEntry second = Play.Kill(Play.VictimOfType(Victim.VictimType.Cheerleader));
 		Assert.Contains(second.bonusScores, b => b.text == "Lightning Fast Kill" && b.score == 200);
 		Assert.Equal((second.eventScore.score + second.bonusScores.Sum(b => b.score)) * 2, second.TotalScore());
 		Assert.Equal(first.TotalScore() + second.TotalScore(), score.TotalScore);
 		Assert.Equal(3, score.ScoreMultiplier);
 
-		Play.Do("wait 4");
-		Score.ScoreEventEntry third = Kill(VictimOfType(Victim.VictimType.Jock));
+		Play.Do("wait 3");
+		Score.ScoreEventEntry third = Play.Kill(Play.VictimOfType(Victim.VictimType.Jock));
 		Assert.Contains(third.bonusScores, b => b.text == "Quick Kill" && b.score == 100);
 		Assert.Equal(4, score.ScoreMultiplier);
 
@@ -210,8 +174,8 @@ public class KillTests
 		Victim cop1 = ((Transform)Object.Instantiate(spawner.copPrefab, new Vector3(6f, 0f, 1f), spawner.copPrefab.rotation)).GetComponent<Victim>();
 		Victim cop2 = ((Transform)Object.Instantiate(spawner.copPrefab, new Vector3(7f, 0f, 3f), spawner.copPrefab.rotation)).GetComponent<Victim>();
 		Play.Do("wait 0.1");
-		Assert.DoesNotContain(Kill(cop1).bonusScores, b => b.text.StartsWith("Cop"));
-		Assert.Contains(Kill(cop2).bonusScores, b => b.text == "Cop Cop" && b.score == 100);
+		Assert.DoesNotContain(Play.Kill(cop1).bonusScores, b => b.text.StartsWith("Cop"));
+		Assert.Contains(Play.Kill(cop2).bonusScores, b => b.text == "Cop Cop" && b.score == 100);
 		Assert.Equal(4, score.ScoreMultiplier);
 
 		score.DecrementScoreMultiplier();		// what a missed QTE and the ghost power cost
@@ -221,25 +185,25 @@ public class KillTests
 	[Fact]
 	public void TheKillStyleFollowsTheVictimAndWhereItDies()
 	{
-		StartPlaying();
+		Play.StartPlaying(1);
 		Score score = GameStateManager.Instance.Score;
-		Victim nerd = VictimOfType(Victim.VictimType.MaleNerd);
-		Victim cheerleader = VictimOfType(Victim.VictimType.Cheerleader);
-		Victim jock = VictimOfType(Victim.VictimType.Jock);
+		Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
+		Victim cheerleader = Play.VictimOfType(Victim.VictimType.Cheerleader);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);
 
-		Kill(nerd);											// in the principal office, unseen
+		Play.Kill(nerd);											// in the principal office, unseen
 		Assert.Contains("Principal Office", BonusTitles(score));
 		Assert.DoesNotContain("Detention", BonusTitles(score));
 		Assert.DoesNotContain("Sneaky", BonusTitles(score));	// a bonus the game leaves out
 
 		Assert.Same(jock.GetCurrentRoom(), cheerleader.GetCurrentRoom());
-		Kill(cheerleader);									// the jock still alive in her room
+		Play.Kill(cheerleader);									// the jock still alive in her room
 		Assert.Contains("Jock Shock", BonusTitles(score));
 
 		Switch fitnessLamp = GameObject.Find("Lamp fitness room").GetComponentInChildren<Switch>();
-		fitnessLamp.ToggleOnOff(GhostFace.gameObject);
+		fitnessLamp.ToggleOnOff(Play.GhostFace.gameObject);
 		MoveDeadVictim(jock, new Vector3(6f, 0f, 2f));		// into the dark fitness room
-		Kill(jock);
+		Play.Kill(jock);
 		Assert.Contains("Workout", BonusTitles(score));
 		Assert.DoesNotContain("In the Dark", BonusTitles(score));	// left out too
 		Assert.DoesNotContain("Jock Shock", BonusTitles(score));
@@ -248,51 +212,51 @@ public class KillTests
 	[Fact]
 	public void TheGhostAndPlayDeadWidgetsChangeGhostFaceUntilTappedAgain()
 	{
-		StartPlaying();
+		Play.StartPlaying(1);
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost"));
 
 		Play.Do("tap 65 570", "wait 1");
-		Assert.True(GhostFace.GetComponent<Visibility>().Invisible);
-		Assert.All(GhostFace.GetComponentsInChildren<Renderer>(), r => Assert.Equal(0.5f, r.material.color.a));
+		Assert.True(Play.GhostFace.GetComponent<Visibility>().Invisible);
+		Assert.All(Play.GhostFace.GetComponentsInChildren<Renderer>(), r => Assert.Equal(0.5f, r.material.color.a));
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost_Green"));
 		Assert.True(Play.Shows("Ghost: become hard to see for a short time."));
-		Assert.Equal(GhostFace.transform.position, new Vector3(0f, 0f, -3.5f));		// a tap on the HUD does not move him
+		Assert.Equal(Play.GhostFace.transform.position, new Vector3(0f, 0f, -3.5f));		// a tap on the HUD does not move him
 
 		Play.Do("tap 65 570", "wait 0.2");
-		Assert.False(GhostFace.GetComponent<Visibility>().Invisible);
-		Assert.All(GhostFace.GetComponentsInChildren<Renderer>(), r => Assert.Equal(1f, r.material.color.a));
+		Assert.False(Play.GhostFace.GetComponent<Visibility>().Invisible);
+		Assert.All(Play.GhostFace.GetComponentsInChildren<Renderer>(), r => Assert.Equal(1f, r.material.color.a));
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost"));
 
 		// playing dead: he lies down where he walked and does not walk on, and the other powers wait, until he gets up
-		Tap(new Vector3(2f, 0f, -3f));
+		Play.Do(Play.TapAt(new Vector3(2f, 0f, -3f)));
 		Play.Do("tap 810 570", "wait 0.5");
-		Vector3 lying = GhostFace.transform.position;
+		Vector3 lying = Play.GhostFace.transform.position;
 		Assert.NotEqual(new Vector3(0f, 0f, -3.5f), lying);
-		Assert.True(GhostFace.IsZombie);
-		Assert.True(GhostFace.animation.IsPlaying("Ghostface_Dead"));
+		Assert.True(Play.GhostFace.IsZombie);
+		Assert.True(Play.GhostFace.animation.IsPlaying("Ghostface_Dead"));
 		Assert.True(Play.Shows("HUD/Skills/icon_playDead_Green"));
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound_Gray"));
-		Tap(new Vector3(1f, 0f, 2f));
+		Play.Do(Play.TapAt(new Vector3(1f, 0f, 2f)));
 		Play.Do("wait 1");
-		Assert.Equal(lying, GhostFace.transform.position);
+		Assert.Equal(lying, Play.GhostFace.transform.position);
 
 		Play.Do("tap 810 570", "wait 0.1");
-		Assert.True(GhostFace.animation.IsPlaying("Ghostface_Gets_up"));
+		Assert.True(Play.GhostFace.animation.IsPlaying("Ghostface_Gets_up"));
 		Play.Do("wait 2");
-		Assert.False(GhostFace.IsZombie);
+		Assert.False(Play.GhostFace.IsZombie);
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound"));
-		Tap(new Vector3(1f, 0f, 2f));
+		Play.Do(Play.TapAt(new Vector3(1f, 0f, 2f)));
 		Play.Do("wait 1");
-		Assert.NotEqual(lying, GhostFace.transform.position);
+		Assert.NotEqual(lying, Play.GhostFace.transform.position);
 	}
 
 	[Fact]
 	public void PowersCoolDownAsTheirWidgetsShow()
 	{
-		StartPlaying();
+		Play.StartPlaying(1);
 		// the ghost has no cool-down, but waits while a living victim shares GhostFace's room
-		Victim nerd = VictimOfType(Victim.VictimType.MaleNerd);
-		nerd.transform.position = GhostFace.transform.position + new Vector3(1.5f, 0f, 0f);
+		Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
+		nerd.transform.position = Play.GhostFace.transform.position + new Vector3(1.5f, 0f, 0f);
 		Play.Do("wait 0.5");
 		Assert.True(Play.Shows("HUD/Skills/icon_Ghost_Gray"));
 		Play.Do("tap 65 570", "wait 0.2");
@@ -303,8 +267,8 @@ public class KillTests
 
 		// the spectre: a creepy sound around GhostFace that a victim near him hears, active for its time,
 		// then grey until its refresh time has passed
-		Victim jock = VictimOfType(Victim.VictimType.Jock);
-		jock.transform.position = GhostFace.transform.position + new Vector3(-3f, 0f, 0f);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);
+		jock.transform.position = Play.GhostFace.transform.position + new Vector3(-3f, 0f, 0f);
 		Assert.True(Play.Shows("HUD/Skills/icon_Sound"));
 		Play.Do("tap 150 570", "wait 0.1");
 		Assert.Equal(typeof(SoundSource), jock.GetHearing().GetSoundSource().GetType());
@@ -329,21 +293,21 @@ public class KillTests
 		Settings.Instance.ShownTips = new List<TipMenu.Tip>();
 		try
 		{
-			StartPlaying();
+			Play.StartPlaying(1);
 			Play.Do("wait 6");
 			Assert.True(Play.Shows("Tap the floor to walk."));
 			Assert.Contains(TipMenu.Tip.TutorialTip1, Settings.Instance.ShownTips);
 
 			VictimSpawner spawner = (VictimSpawner)Object.FindObjectOfType(typeof(VictimSpawner));
 			spawner.SpawnACop();							// as a kill does: where GhostFace started, once he has left it
-			Tap(new Vector3(0f, 0f, 1f));
-			for (int i = 0; i < 150 && !Settings.Instance.ShownTips.Contains(TipMenu.Tip.CopSpawned); i++)
-				Play.Do("wait 0.1");
+			Play.Do(Play.TapAt(new Vector3(0f, 0f, 1f)));
+			Assert.True(Play.RunUntil(() => Settings.Instance.ShownTips.Contains(TipMenu.Tip.CopSpawned), 15f));
 			Assert.NotNull(Object.FindObjectOfType(typeof(Cop)));
 			Play.Do("wait 1");
-			Assert.True(Play.Shows("A cop has arrived. Watch out.") || Play.Shows("A cop has seen you. Get away."));
+			// its arrival's tip gives way at once to the next: the cop, where GhostFace started, sees him
+			Assert.True(Play.Shows("A cop has seen you. Get away."));
 			Settings.Instance.Load();
-			Assert.Contains(TipMenu.Tip.CopSpawned, Settings.Instance.ShownTips);
+			Assert.Equal(new[] { TipMenu.Tip.TutorialTip1, TipMenu.Tip.CopSpawned, TipMenu.Tip.CopSeesYou }, Settings.Instance.ShownTips);
 		}
 		finally
 		{
@@ -361,7 +325,7 @@ public class KillTests
 		try
 		{
 			Settings.Instance.Global.FirstLevelPlayed = true;
-			StartPlaying();
+			Play.StartPlaying(1);
 			GameStateManager.Instance.ShowTip(TipMenu.Tip.SkillSpectre);
 			Play.Do("wait 1");
 			Assert.True(Play.Shows("Spectre: a creepy sound scares everyone nearby."));

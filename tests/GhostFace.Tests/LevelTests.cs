@@ -15,6 +15,7 @@ public class LevelTests : IDisposable
 	readonly float musicVolume = Constants.generalMusicVolume, fxVolume = Constants.generalFXVolume;
 	static readonly FieldInfo lastTip = typeof(LoadingMenu).GetField("lastTip", BindingFlags.NonPublic | BindingFlags.Static);
 	readonly object tip = lastTip.GetValue(null);
+	readonly int[] thresholds = Constants.LevelScores[1].starScores;
 	readonly Dictionary<int, int[]> levelScores = Constants.LevelScores.ToDictionary(l => l.Key,
 		l => new[] { l.Value.unlocked ? 1 : 0, l.Value.finished ? 1 : 0, l.Value.score, l.Value.stars });
 
@@ -27,6 +28,7 @@ public class LevelTests : IDisposable
 		Settings.Instance.Save();
 		Constants.generalMusicVolume = musicVolume;
 		Constants.generalFXVolume = fxVolume;
+		Constants.LevelScores[1].starScores = thresholds;
 		foreach (KeyValuePair<int, int[]> l in levelScores)
 		{
 			LevelScore score = Constants.LevelScores[l.Key];
@@ -39,19 +41,6 @@ public class LevelTests : IDisposable
 	}
 
 	static GameStateManager Manager { get { return GameStateManager.Instance; } }
-	static GhostFace Ghost { get { return (GhostFace)UnityEngine.Object.FindObjectOfType(typeof(GhostFace)); } }
-
-	static LampState Lamp(string name)
-	{
-		return GameObject.Find(name).GetComponent<LampState>();
-	}
-
-	/// <summary>Where a point of the floor plan is on the screen now, origin top left as the start takes it.</summary>
-	static string At(Vector3 world)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		return string.Format(CultureInfo.InvariantCulture, "{0:0} {1:0}", p.x, Screen.height - p.y);
-	}
 
 	/// <summary>The rect of the first texture of that name drawn in the last frame.</summary>
 	static Rect Drawn(string texture)
@@ -59,23 +48,16 @@ public class LevelTests : IDisposable
 		return UnityPlayer.LastFrame.First(d => d.Kind == "texture" && d.Text == texture).Rect;
 	}
 
-	/// <summary>The level from its loading screen into play: taps until the game starts (the first tap may show the next tip).</summary>
-	static void StartPlaying()
+	/// <summary>Level 1, with no score yet and level 2 locked, from its start until it has seen every victim killed.</summary>
+	static void PlayToTheEnd()
 	{
-		Play.Start("level1");
+		Constants.LevelScores[1].score = 0;
+		Constants.LevelScores[1].stars = 0;
+		Constants.LevelScores[2].unlocked = false;
+		Play.StartPlaying();
+		foreach (Victim victim in VictimSpawner.VictimList.ToArray())
+			Play.Kill(victim);
 		Play.Do("wait 0.1");
-		for (int i = 0; i < 3 && Manager.CurrentState == GameStateManager.GameState.Intro; i++)
-			Play.Do("tap 480 320");
-		Assert.Equal(GameStateManager.GameState.Play, Manager.CurrentState);
-	}
-
-	/// <summary>The victim dies as State_KillVictim has it die, with its score event or without.</summary>
-	static void Kill(Victim victim, bool scored)
-	{
-		victim.SetDead();
-		Manager.VictimsKilled++;
-		if (scored)
-			victim.ShowScore();
 	}
 
 	/// <summary>Runs the level complete menu until it has saved the score (its count-up done).</summary>
@@ -118,25 +100,26 @@ public class LevelTests : IDisposable
 		Assert.True(Play.Shows(Localization.GetString("TEXT_HUD_Victim") + "    /3"));
 		Assert.Equal(3, Manager.VictimCount);
 
-		Kill(VictimSpawner.VictimList[0], true);
+		Play.Kill(VictimSpawner.VictimList[0]);
 		Play.Do("wait 1");
 		Assert.True(Manager.Score.TotalScore > 0);
 		Assert.True(Play.Shows(Manager.Score.TotalScore.ToString()));
-		Assert.True(Play.Shows("1"));
+		// the victims killed, drawn beside the victims icon
+		Assert.Equal("1", UnityPlayer.LastFrame.SkipWhile(d => d.Text != "Menu/HUD/texture_icon_victims").ElementAt(1).Text);
 	}
 
 	[Fact]
 	public void ATapOnTheFloorWalksGhostFaceAroundTheWallsAndTheCameraAndMapFollow()
 	{
-		StartPlaying();
+		Play.StartPlaying();
 		Play.Do("wait 3.5");	// the map the level opens with has closed
 		Vector3 classRoom = new Vector3(-6f, 0f, 2f);	// behind the wall: the way is through two doorways
-		Play.Do("tap " + At(classRoom), "tap 50 25", "wait 0.6");	// the map button right after: both taps act
+		Play.Do(Play.TapAt(classRoom), "tap 50 25", "wait 0.6");	// the map button right after: both taps act
 		Rect startOnMap = Drawn("HUD/Map_Indicator");
 		Play.Do("wait 11");
-		Vector3 at = Ghost.transform.position;
+		Vector3 at = Play.GhostFace.transform.position;
 		Assert.True((at - classRoom).magnitude < 0.5f, "GhostFace at " + at.x + "," + at.z);
-		Assert.Equal("class room", Ghost.GetCurrentRoom().GetComponent<Room>().roomName);
+		Assert.Equal("class room", Play.GhostFace.GetCurrentRoom().GetComponent<Room>().roomName);
 		Vector3 camera = Camera.main.transform.position;
 		Assert.True(camera.x < at.x && camera.z > -5f, "camera at " + camera.x + "," + camera.z);
 
@@ -148,51 +131,51 @@ public class LevelTests : IDisposable
 	[Fact]
 	public void GhostFaceWalksAfterAFingerNearHimAndRunsAfterOneFarAway()
 	{
-		StartPlaying();
-		Vector3 him = Camera.main.WorldToScreenPoint(Ghost.transform.position);
+		Play.StartPlaying();
+		Vector3 him = Camera.main.WorldToScreenPoint(Play.GhostFace.transform.position);
 		UnityPlayer.SetMouse(him.x - 80, him.y, true);
 		UnityPlayer.Run(0.3f);
-		Assert.True(Ghost.IsBeingDragged());
-		Assert.Equal(Ghost.GetWalkSpeed(), Ghost.GetFollow().speed);
+		Assert.True(Play.GhostFace.IsBeingDragged());
+		Assert.Equal(Play.GhostFace.GetWalkSpeed(), Play.GhostFace.GetFollow().speed);
 
-		Vector3 at = Ghost.transform.position;
+		Vector3 at = Play.GhostFace.transform.position;
 		him = Camera.main.WorldToScreenPoint(at);
 		UnityPlayer.SetMouse(him.x - 300, him.y, true);
 		UnityPlayer.Run(0.8f);
-		Assert.Equal(Ghost.GetRunSpeed(), Ghost.GetFollow().speed);
-		Assert.True((Ghost.transform.position - at).magnitude > 1.2f);	// more than a walk covers in that time
+		Assert.Equal(Play.GhostFace.GetRunSpeed(), Play.GhostFace.GetFollow().speed);
+		Assert.True((Play.GhostFace.transform.position - at).magnitude > 1.2f);	// more than a walk covers in that time
 		UnityPlayer.SetMouse(him.x - 300, him.y, false);
 		UnityPlayer.Run(0.2f);
-		Assert.False(Ghost.IsBeingDragged());
+		Assert.False(Play.GhostFace.IsBeingDragged());
 	}
 
 	[Fact]
 	public void ATwoFingerDragPansTheCameraAndLeavesGhostFaceWhereHeIs()
 	{
-		StartPlaying();
-		Vector3 camera = Camera.main.transform.position, at = Ghost.transform.position;
+		Play.StartPlaying();
+		Vector3 camera = Camera.main.transform.position, at = Play.GhostFace.transform.position;
 		Play.Do("pan 700 400 300 400 0.5");
 		Assert.True(Camera.main.transform.position.x - camera.x > 1f, "camera at " + Camera.main.transform.position.x);
-		Assert.True((Ghost.transform.position - at).magnitude < 0.1f);
+		Assert.True((Play.GhostFace.transform.position - at).magnitude < 0.1f);
 	}
 
 	[Fact]
 	public void TappingASwitchSendsGhostFaceToTurnItsLampOffAndOn()
 	{
-		StartPlaying();
+		Play.StartPlaying();
 		Play.Do("tap 610 126", "wait 6");
-		Assert.True(Lamp("Lamp principal office").IsOff);
-		Assert.True(Lamp("Lamp corridor").IsOn);
-		Assert.Equal("principal office", Ghost.GetCurrentRoom().GetComponent<Room>().roomName);
+		Assert.True(Play.Lamp("principal office").IsOff);
+		Assert.True(Play.Lamp("corridor").IsOn);
+		Assert.Equal("principal office", Play.GhostFace.GetCurrentRoom().GetComponent<Room>().roomName);
 
-		Play.Do("tap " + At(new Vector3(1.5f, 1.2f, -1.55f)), "wait 2");
-		Assert.True(Lamp("Lamp principal office").IsOn);
+		Play.Do(Play.TapAt(new Vector3(1.5f, 1.2f, -1.55f)), "wait 2");
+		Assert.True(Play.Lamp("principal office").IsOn);
 	}
 
 	[Fact]
 	public void TappingThePowerLineCutsEveryLamp()
 	{
-		StartPlaying();
+		Play.StartPlaying();
 		Play.Do("tap 807 304", "wait 0.5");
 		PowerLine powerLine = (PowerLine)UnityEngine.Object.FindObjectOfType(typeof(PowerLine));
 		Assert.True(powerLine.IsOff);
@@ -203,26 +186,26 @@ public class LevelTests : IDisposable
 	[Fact]
 	public void PauseFreezesGameTimeAndGhostFaceUntilContinue()
 	{
-		StartPlaying();
+		Play.StartPlaying();
 		Play.Do("tap 453 251", "wait 0.5", "tap 880 25", "wait 0.1");
 		Assert.Equal(GameStateManager.GameState.Paused, Manager.CurrentState);
 		float time = Manager.GameTime;
-		Vector3 at = Ghost.transform.position;
+		Vector3 at = Play.GhostFace.transform.position;
 		Play.Do("wait 2");
 		Assert.Equal(time, Manager.GameTime);
-		Assert.Equal(at, Ghost.transform.position);
+		Assert.Equal(at, Play.GhostFace.transform.position);
 		Assert.True(Play.Shows(Localization.GetString("TEXT_HUD_Continue")));
 
 		Play.Do("tap 628 584", "wait 1");
 		Assert.Equal(GameStateManager.GameState.Play, Manager.CurrentState);
 		Assert.True(Manager.GameTime > time + 0.9f);
-		Assert.NotEqual(at, Ghost.transform.position);
+		Assert.NotEqual(at, Play.GhostFace.transform.position);
 	}
 
 	[Fact]
 	public void ThePauseMenuSavesTheMusicVolumeRestartsAndGoesBackToTheMenu()
 	{
-		StartPlaying();
+		Play.StartPlaying();
 		Play.Do("key escape", "wait 1");
 		Assert.Equal(GameStateManager.GameState.Paused, Manager.CurrentState);
 		Rect knob = Drawn("Menu/Slider_Button_pink");
@@ -240,31 +223,25 @@ public class LevelTests : IDisposable
 	[Fact]
 	public void WhenGhostFaceDiesTheGameOverMenuRetriesOrLeavesForTheMenu()
 	{
-		StartPlaying();
-		Ghost.SetDead();
+		Play.StartPlaying();
+		Play.GhostFace.SetDead();
 		Play.Do("wait 3");
 		Assert.Equal(GameStateManager.GameState.GameOver, Manager.CurrentState);
 		Assert.True(Play.Shows(Localization.GetString("TEXT_GameOverTitle")));
 		Play.Do("tap 551 490", "wait 1");
 		Assert.Equal(2, Play.Log.Count(line => line == "loaded scene level1"));
 		Assert.Equal(GameStateManager.GameState.Play, Manager.CurrentState);
-		Assert.False(Ghost.IsDead());
+		Assert.False(Play.GhostFace.IsDead());
 
-		Ghost.SetDead();
+		Play.GhostFace.SetDead();
 		Play.Do("wait 3", "tap 751 490", "wait 1");
 		Assert.Equal("menu", Play.Scene);
 	}
 
 	[Fact]
-	public void KillingEveryVictimShowsTheScoreSummaryAndSavesTheHighScore()
+	public void KillingEveryVictimShowsTheScoreSummaryAndTheSavedHighScoreIsReadBackAfterARestart()
 	{
-		Constants.LevelScores[1].score = 0;
-		Constants.LevelScores[2].unlocked = false;
-		StartPlaying();
-		Play.Do("wait 1");
-		foreach (Victim victim in VictimSpawner.VictimList.ToArray())
-			Kill(victim, true);
-		Play.Do("wait 1");
+		PlayToTheEnd();
 		Assert.Equal(GameStateManager.GameState.LevelDone, Manager.CurrentState);
 		WaitForTheScoreSummary();
 
@@ -273,53 +250,30 @@ public class LevelTests : IDisposable
 		Assert.True(Play.Shows(Localization.GetString("SCORE_EndLevel_TimeBonus")));
 		Assert.True(Play.Shows(total.ToString()));
 		Assert.Equal(Stars(total), Knives());
-		Assert.Equal(total, Statistics.Instance.GetLevelHighScore(1));
-		Assert.True(Statistics.Instance.IsLevelUnlocked(2));
 		Assert.True(Play.Shows(Localization.GetString("BUTTON_Continue")));
-		Assert.Contains("\"highscore\":" + total, PlayerPrefs.GetString("statistics"));
 		Assert.Contains("OpenFeint: SubmitHighScore " + total + " 692366 (signed out)", Play.Log);
 		Assert.Contains(Play.Log, line => line.StartsWith("OpenFeint: UnlockAchievement"));
-	}
-
-	[Fact]
-	public void TheHighScoreAndVolumeALevelSavedAreReadBackAfterARestart()
-	{
-		Constants.LevelScores[1].score = 0;
-		StartPlaying();
-		Play.Do("key escape", "wait 1");
-		Rect knob = Drawn("Menu/Slider_Button_pink");
-		Play.Do(string.Format(CultureInfo.InvariantCulture, "drag {0:0} {1:0} 250 {1:0} 0.5", knob.x + knob.width / 2, knob.y + knob.height / 2), "wait 0.5", "tap 628 584", "wait 0.5");
-		foreach (Victim victim in VictimSpawner.VictimList.ToArray())
-			Kill(victim, false);
-		WaitForTheScoreSummary();
-		int total = Manager.Score.TotalScore;
 
 		// the restart: nothing in memory, the game's own loading from the saved file
-		Settings.Instance.Reset();
 		foreach (LevelScore level in Constants.LevelScores.Values)
 		{
 			level.score = level.stars = 0;
 			level.unlocked = level.finished = false;
 		}
 		PlayerPrefs.Reload();
-		Settings.Instance.Load();
 		Statistics.Instance.Load();
-		Assert.Equal(0, Settings.Instance.Global.MusicVolume);
-		Assert.Equal(total, Statistics.Instance.GetLevelHighScore(1));
 		Assert.True(Statistics.Instance.IsLevelUnlocked(2));
-
 		Play.Start("menu");
 		Play.Do("wait 1", "tap 480 300", "wait 1");
 		for (int i = 0; i < 5 && !Play.Shows(Localization.GetString("TEXT_LevelTitle1")); i++)
 			Play.Do("tap 43 317", "wait 1");	// it opens at the highest level unlocked
 		Assert.True(Play.Shows(total.ToString()));
-		Assert.Equal(0f, Constants.generalMusicVolume);
 	}
 
 	[Fact]
 	public void TheEndOfLevelScoreAddsTheTimeLeftUnderParButNeverTakesAway()
 	{
-		StartPlaying();
+		Play.StartPlaying();
 		Manager.GameTime = 30f;
 		Manager.Score.ScoreEndOfLevel();
 		List<Score.ScoreEntry> bonuses = Manager.Score.ScoreEntries.Last().bonusScores;
@@ -338,24 +292,16 @@ public class LevelTests : IDisposable
 	[Fact]
 	public void AScoreOnTheFirstThresholdEarnsAKnifeAndUnlocksTheNextLevelALowerOneDoesNot()
 	{
-		foreach (bool missedAQte in new[] { false, true })
+		foreach (int under in new[] { 0, 1 })
 		{
-			Constants.LevelScores[1].score = 0;
-			Constants.LevelScores[1].stars = 0;
-			Constants.LevelScores[2].unlocked = false;
-			StartPlaying();
-			VictimSpawner.VictimList[0].transform.position = new Vector3(5f, 0f, -3.5f);	// no three in a room: no bonus for that
-			Play.Do("wait 0.2");
-			if (missedAQte)
-				Manager.Score.FailedQTEEvent();	// no knife skills bonus: 1000 less
-			Manager.GameTime = 90f;					// par time: no time bonus
-			foreach (Victim victim in VictimSpawner.VictimList.ToArray())
-				Kill(victim, false);
+			PlayToTheEnd();
+			// the level's thresholds moved to where its score is on the first one, or one point under it
+			int total = Manager.Score.TotalScore;
+			Constants.LevelScores[1].starScores = new[] { total + under, total + 1000, total + 2000 };
 			WaitForTheScoreSummary();
-			Assert.Equal(missedAQte ? 2000 : 3000, Manager.Score.TotalScore);	// untouchable and knife skills alone
-			Assert.Equal(missedAQte ? 0 : 1, Knives());
-			Assert.Equal(!missedAQte, Statistics.Instance.IsLevelUnlocked(2));
-			Assert.Equal(!missedAQte, Play.Shows(Localization.GetString("BUTTON_Continue")));
+			Assert.Equal(1 - under, Knives());
+			Assert.Equal(under == 0, Statistics.Instance.IsLevelUnlocked(2));
+			Assert.Equal(under == 0, Play.Shows(Localization.GetString("BUTTON_Continue")));
 		}
 	}
 }

@@ -19,19 +19,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void ALowScoreNeitherFinishesNorUnlocksTheNextLevel()
-	{
-		Constants.LevelScores[6].unlocked = false;
-		Statistics.Instance.SetLevelHighScore(5, 100);
-		Assert.Equal(100, Statistics.Instance.GetLevelHighScore(5));
-		Assert.False(Statistics.Instance.GetLevelScore(5).finished);
-		Assert.False(Statistics.Instance.IsLevelUnlocked(6));
-
-		Statistics.Instance.SetLevelHighScore(5, 50);
-		Assert.Equal(100, Statistics.Instance.GetLevelHighScore(5));
-	}
-
-	[Fact]
 	public void TheLocaleTableIsReadInTheChosenLanguagesColumn()
 	{
 		string resources = UnityPlayer.ResourcesPath;

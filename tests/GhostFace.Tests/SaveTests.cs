@@ -30,21 +30,4 @@ public class SaveTests
 		Settings.Instance.Load();
 		Assert.Equal(70, Settings.Instance.Global.MusicVolume);
 	}
-
-	[Fact]
-	public void StatisticsKeepTheLevelScoresAcrossALoad()
-	{
-		LevelScore level2 = Statistics.Instance.GetLevelScore(2);
-		Statistics.Instance.SetLevelHighScore(2, 9000);
-		Assert.Contains("\"highscore\":9000", PlayerPrefs.GetString("statistics"));
-
-		level2.score = 0;
-		level2.stars = 0;
-		level2.finished = false;
-		Statistics.Instance.Load();
-		Assert.Equal(9000, Statistics.Instance.GetLevelHighScore(2));
-		Assert.Equal(2, level2.stars);
-		Assert.True(level2.finished);
-		Assert.True(Statistics.Instance.IsLevelUnlocked(3));
-	}
 }

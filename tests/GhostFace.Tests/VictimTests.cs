@@ -11,31 +11,18 @@ public class VictimTests : IDisposable
 	readonly TipMenu.Tip[] shownTips = Settings.Instance.ShownTips.ToArray();
 	readonly bool firstLevelPlayed = Settings.Instance.Global.FirstLevelPlayed;
 
+	public VictimTests()
+	{
+		Settings.Instance.ShownTips.Clear();
+		Settings.Instance.Global.FirstLevelPlayed = false;
+	}
+
 	public void Dispose()
 	{
 		Settings.Instance.ShownTips.Clear();
 		Settings.Instance.ShownTips.AddRange(shownTips);
 		Settings.Instance.Global.FirstLevelPlayed = firstLevelPlayed;
 		Settings.Instance.Save();
-	}
-
-	// A level with its victims placed by the given seed, in play (the two taps pass the loading screen's tips).
-	static void StartLevel(string scene, int seed)
-	{
-		Settings.Instance.ShownTips.Clear();
-		Settings.Instance.Global.FirstLevelPlayed = false;
-		Play.Start(scene, seed);
-		Play.Do("wait 1", "tap 480 320", "wait 0.5", "tap 480 320");
-	}
-
-	static Victim Find(Victim.VictimType type)
-	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().First(v => v.GetVictimType() == type);
-	}
-
-	static GhostFace TheGhostFace
-	{
-		get { return GameObject.Find("GhostFace").GetComponent<GhostFace>(); }
 	}
 
 	static string State(Victim victim)
@@ -47,37 +34,6 @@ public class VictimTests : IDisposable
 	static object CurrentState(Victim victim)
 	{
 		return typeof(VictimStateMachine).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(victim.GetStateMachine());
-	}
-
-	static LampState Lamp(string name)
-	{
-		return GameObject.Find("Lamp " + name).GetComponent<LampState>();
-	}
-
-	// Runs frames until the condition holds or the time is up; tells whether it held.
-	static bool RunUntil(Func<bool> condition, float seconds)
-	{
-		for (int frame = 0; frame < seconds * 30; frame++)
-		{
-			if (condition())
-				return true;
-			UnityPlayer.Frame();
-		}
-		return condition();
-	}
-
-	// Taps the floor at a world point, wherever the camera is now (not under the HUD's power widgets: that taps the widget).
-	static void TapFloor(float x, float z)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, 0f, z));
-		Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x, Screen.height - p.y));
-	}
-
-	// What GhostFace's knife does when the slash QTE succeeds.
-	static void Kill(Victim victim)
-	{
-		TheGhostFace.SetTargetVictim(victim);
-		TheGhostFace.KillTargetVictim();
 	}
 
 	static bool IsRinging(GameObject phone)
@@ -96,7 +52,7 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void VictimsSpawnAtSpawnPointsStandAndThenWanderToOtherRooms()
 	{
-		StartLevel("level1", 1);
+		Play.StartPlaying(1);
 		Vector3[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint").Select(s => s.transform.position).ToArray();
 		Victim[] victims = UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().ToArray();
 		Assert.Equal(3, victims.Length);
@@ -109,32 +65,31 @@ public class VictimTests : IDisposable
 		}
 
 		// GhostFace out of their sight: nobody is frightened off the rounds, whatever the random idle times and rooms
-		TheGhostFace.GetComponent<Visibility>().Invisible = true;
+		Play.GhostFace.GetComponent<Visibility>().Invisible = true;
 		Play.Do("wait 1");
 		for (int i = 0; i < victims.Length; i++)
 			Assert.True(FlatDistance(start[i], victims[i].transform.position) < 0.01f);
 
 		bool[] wandered = new bool[victims.Length];
-		RunUntil(() =>
+		Assert.True(Play.RunUntil(() =>
 		{
 			for (int i = 0; i < victims.Length; i++)
 				wandered[i] |= State(victims[i]) == "AIState_Idle" && victims[i].GetCurrentRoom() != startRoom[i]
 					&& victims[i].GetCurrentRoom().GetComponent<Room>().roomName != "corridor";
 			return wandered.All(w => w);
-		}, 12f);
-		Assert.True(wandered.Count(w => w) >= 2);
+		}, 12f));
 	}
 
 	[Fact]
 	public void AVictimHearsGhostFaceRunningAndGoesToLook()
 	{
-		StartLevel("level1", 1);
-		Victim cheerleader = Find(Victim.VictimType.Cheerleader);
+		Play.StartPlaying(1);
+		Victim cheerleader = Play.VictimOfType(Victim.VictimType.Cheerleader);
 		Assert.Equal("AIState_Idle", State(cheerleader));
 
 		// held far to the left: GhostFace runs west along the corridor, past the class room's doorway
 		Play.Do("hold 20 450 2");
-		Assert.True(RunUntil(() => State(cheerleader) == "AIState_InvestigateSound", 1f));
+		Assert.True(Play.RunUntil(() => State(cheerleader) == "AIState_InvestigateSound", 1f));
 		Assert.IsType<SoundSource_RunningFootsteps>(cheerleader.GetHearing().GetSoundSource());
 		// she walks the A* path to where the footsteps were heard
 		Vector3 sound = cheerleader.GetHearing().GetPositionOfLatestSoundHeard();
@@ -147,34 +102,34 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void AVictimFindingItsRoomDarkTurnsTheLightBackOn()
 	{
-		StartLevel("level1", 2);
+		Play.StartPlaying(2);
 		// GhostFace switches the office lamp off, then waits in the dark office's far corner
 		Play.Do("tap 610 126", "wait 3");
-		Assert.True(Lamp("principal office").IsOff);
-		TapFloor(2.5f, 4.3f);
+		Assert.True(Play.Lamp("principal office").IsOff);
+		Play.Do(Play.TapAt(new Vector3(2.5f, 0f, 4.3f)));
 
 		bool investigated = false;
-		Assert.True(RunUntil(() =>
+		Assert.True(Play.RunUntil(() =>
 		{
 			investigated |= UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>().Any(v => State(v) == "AIState_InvestigateRoom");
-			return Lamp("principal office").IsOn;
+			return Play.Lamp("principal office").IsOn;
 		}, 30f));
 		Assert.True(investigated);
-		Switch officeSwitch = Lamp("principal office").GetComponentInChildren<Switch>();
+		Switch officeSwitch = Play.Lamp("principal office").GetComponentInChildren<Switch>();
 		Assert.NotNull(officeSwitch.GetSwitchOperator().GetComponent<Victim>());
 	}
 
 	[Fact]
 	public void SeeingGhostFaceTerrifiesAVictimThatScreamsAndFleesAndItsFearRingShowsIt()
 	{
-		StartLevel("level1", 2);
-		Victim jock = Find(Victim.VictimType.Jock);
-		Victim nerd = Find(Victim.VictimType.MaleNerd);
+		Play.StartPlaying(2);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);
+		Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
 		Assert.Equal(Fear.FearState.normal, jock.GetFear().GetFearState());
 
 		// GhostFace walks into the office, where the jock faces
-		TapFloor(2f, 4f);
-		Assert.True(RunUntil(() => jock.GetFear().GetFearState() == Fear.FearState.terrified, 5f));
+		Play.Do(Play.TapAt(new Vector3(2f, 0f, 4f)));
+		Assert.True(Play.RunUntil(() => jock.GetFear().GetFearState() == Fear.FearState.terrified, 5f));
 		Play.Do("wait 0.1");
 		Assert.Equal("AIState_Flee", State(jock));
 		Assert.True(jock.GetNumTimesScreamed() >= 1);
@@ -183,30 +138,30 @@ public class VictimTests : IDisposable
 
 		// the ring under GhostFace's target shows its fear
 		FearRing ring = (FearRing)typeof(Victim).GetField("fearRing", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(jock);
-		TheGhostFace.SetTargetVictim(jock);
+		Play.GhostFace.SetTargetVictim(jock);
 		UnityPlayer.Frame();
 		Assert.Equal(ring.terrifiedColor.r, ring.renderer.material.color.r);
 		Assert.Equal(ring.terrifiedColor.g, ring.renderer.material.color.g);
 		Assert.Equal(1f, ring.renderer.material.color.a);
-		TheGhostFace.SetTargetVictim(null);
+		Play.GhostFace.SetTargetVictim(null);
 	}
 
 	[Fact]
 	public void AFrightenedVictimSticksToTheCopInItsRoom()
 	{
-		StartLevel("level1", 1);
-		TapFloor(-3f, -2.8f);
+		Play.StartPlaying(1);
+		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
 		Play.Do("wait 4");
-		Kill(Find(Victim.VictimType.MaleNerd));
-		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
+		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
 		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
-		Assert.True(RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
+		Assert.True(Play.RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
 
 		// the cheerleader walks into the corridor by the cop and is frightened there
-		Victim follower = Find(Victim.VictimType.Cheerleader);
+		Victim follower = Play.VictimOfType(Victim.VictimType.Cheerleader);
 		follower.transform.position = cop.transform.position + new Vector3(1.5f, 0f, 0f);
 		follower.GetFear().SetSeenGhostFace();
-		Assert.True(RunUntil(() => State(follower) == "AIState_StickToFriend", 3f));
+		Assert.True(Play.RunUntil(() => State(follower) == "AIState_StickToFriend", 3f));
 		Assert.Equal(Fear.FearState.terrified, follower.GetFear().GetFearState());
 		Assert.Same(cop, follower.GetFriends().GetFriendToBeFollowed());
 		Assert.Same(follower, cop.GetFriends().GetFirstFriendFollowing());
@@ -216,49 +171,49 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void ThePhoneCallRingsThePhoneAndTheNearestVictimAnswersIt()
 	{
-		StartLevel("level1", 1);
+		Play.StartPlaying(1);
 		Play.Do("tap 453 251", "wait 2.5");
 		GameObject phone = GameObject.FindGameObjectWithTag("phone");
 		Victim nearest = UnityEngine.Object.FindObjectsOfType(typeof(Victim)).Cast<Victim>()
 			.OrderBy(v => (v.transform.position - phone.transform.position).sqrMagnitude).First();
 
 		// the HUD's phone widget lights up once the phone is in view; a tap on it makes the call
-		Assert.True(RunUntil(() => Play.Shows("HUD/Skills/icon_Phone"), 5f));
+		Assert.True(Play.RunUntil(() => Play.Shows("HUD/Skills/icon_Phone"), 5f));
 		Play.Do("tap 895 490", "wait 0.1");
 		Assert.Equal("AIState_AnswerCallFromGhostFace", State(nearest));
-		Assert.True(RunUntil(() => IsRinging(phone), 2f));
+		Assert.True(Play.RunUntil(() => IsRinging(phone), 2f));
 
-		Assert.True(RunUntil(() => !IsRinging(phone), 10f));
+		Assert.True(Play.RunUntil(() => !IsRinging(phone), 10f));
 		Assert.True(FlatDistance(nearest.transform.position, phone.transform.position) < 1f);
 		Assert.Equal(Fear.FearState.normal, nearest.GetFear().GetFearState());
 		// what the caller said sinks in once the victim hangs up
-		Assert.True(RunUntil(() => nearest.GetFear().GetFearState() == Fear.FearState.terrified, 8f));
+		Assert.True(Play.RunUntil(() => nearest.GetFear().GetFearState() == Fear.FearState.terrified, 8f));
 	}
 
 	[Fact]
 	public void AfterAKillACopPatrolsChasesAndShootsGhostFaceDead()
 	{
-		StartLevel("level1", 1);
-		TapFloor(-3f, -2.8f);
+		Play.StartPlaying(1);
+		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
 		Play.Do("wait 3");
-		TapFloor(-7.5f, -4.4f);
+		Play.Do(Play.TapAt(new Vector3(-7.5f, 0f, -4.4f)));
 		Play.Do("wait 4");
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(Cop)));
-		Kill(Find(Victim.VictimType.MaleNerd));
+		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
 
-		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
 		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
 		Assert.True(FlatDistance(cop.transform.position, new Vector3(0f, 0f, -3.5f)) < 0.5f);
-		Assert.True(RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
+		Assert.True(Play.RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
 
 		// wherever its patrol would lead, the cop is put in the corridor facing GhostFace, beyond its shooting range
 		cop.transform.position = new Vector3(-1.5f, cop.transform.position.y, -3.5f);
 		cop.transform.rotation = Quaternion.LookRotation(new Vector3(-1f, 0f, 0f));
-		Assert.True(RunUntil(() => State(cop) == "AIState_CopChaseGF", 1f));
-		Assert.True(RunUntil(() => State(cop) == "AIState_CopShootAtGF", 5f));
+		Assert.True(Play.RunUntil(() => State(cop) == "AIState_CopChaseGF", 1f));
+		Assert.True(Play.RunUntil(() => State(cop) == "AIState_CopShootAtGF", 5f));
 		// close up the shots that can kill seldom miss: GhostFace steps in front of the gun
-		TheGhostFace.transform.position = cop.transform.position + cop.transform.forward * 1.5f;
-		Assert.True(RunUntil(() => TheGhostFace.IsDead(), 10f));
+		Play.GhostFace.transform.position = cop.transform.position + cop.transform.forward * 1.5f;
+		Assert.True(Play.RunUntil(() => Play.GhostFace.IsDead(), 10f));
 		Assert.True(cop.GetNumTimesFiredGun() > 0);
 		Play.Do("wait 3");
 		Assert.True(Play.Shows("Game Over"));
@@ -269,9 +224,9 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void TheStateMachineSwitchesByPriorityAndInterruptibility()
 	{
-		StartLevel("level1", 1);
-		Victim victim = Find(Victim.VictimType.Jock);
-		Victim other = Find(Victim.VictimType.Cheerleader);
+		Play.StartPlaying(1);
+		Victim victim = Play.VictimOfType(Victim.VictimType.Jock);
+		Victim other = Play.VictimOfType(Victim.VictimType.Cheerleader);
 		VictimStateMachine machine = victim.GetStateMachine();
 		Assert.Equal("AIState_Idle", State(victim));
 
@@ -304,8 +259,8 @@ public class VictimTests : IDisposable
 		Assert.False(other.GetFriends().IsBeingFollowed());
 
 		// a new TurnLightOn asked for while one runs is not taken
-		victim.SetLampRequiringInvestigation(Lamp("class room").gameObject);
-		Lamp("class room").GetComponentInChildren<Switch>().ToggleOnOff(TheGhostFace.gameObject);
+		victim.SetLampRequiringInvestigation(Play.Lamp("class room").gameObject);
+		Play.Lamp("class room").GetComponentInChildren<Switch>().ToggleOnOff(Play.GhostFace.gameObject);
 		machine.ChangeToState_TurnLightOn(new FearPolicy_UpdateAfterNoticingLightOffAndTurningItBackOn());
 		object turnLightOn = CurrentState(victim);
 		Assert.Equal("AIState_TurnLightOn", turnLightOn.GetType().Name);
@@ -322,10 +277,10 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void FearRisesAtOnceAndCoolsDownWhileCopsStayCalm()
 	{
-		StartLevel("level1", 1);
-		Victim victim = Find(Victim.VictimType.Jock);
+		Play.StartPlaying(1);
+		Victim victim = Play.VictimOfType(Victim.VictimType.Jock);
 		victim.StopAI();
-		TapFloor(-3f, -2.8f);
+		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
 		Fear fear = victim.GetFear();
 		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
 
@@ -347,8 +302,8 @@ public class VictimTests : IDisposable
 		new FearPolicy_UpdateAfterNoticingLightOffAndTurningItBackOn().Apply(victim);
 		Assert.Equal(Fear.FearState.normal, fear.GetFearState());
 
-		Kill(Find(Victim.VictimType.MaleNerd));
-		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
+		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
 		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
 		cop.GetFear().SetBumpedIntoGhostFace();
 		Assert.Equal(Fear.FearState.normal, cop.GetFear().GetFearState());
@@ -358,8 +313,8 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void VisionSeesInAHalfCircleAheadAndNotThroughWalls()
 	{
-		StartLevel("level1", 1);
-		Victim victim = Find(Victim.VictimType.MaleNerd);
+		Play.StartPlaying(1);
+		Victim victim = Play.VictimOfType(Victim.VictimType.MaleNerd);
 		victim.StopAI();
 		Vision vision = victim.GetVision();
 		Vector3 at = victim.transform.position;
@@ -371,21 +326,21 @@ public class VictimTests : IDisposable
 
 		// in the office: its own switch is in sight, the class room's is behind a wall
 		victim.transform.position = new Vector3(2.5f, 0f, 0f);
-		Assert.True(vision.HasLOSToGameObject(Lamp("principal office").GetComponentInChildren<Switch>().gameObject));
-		Assert.False(vision.HasLOSToGameObject(Lamp("class room").GetComponentInChildren<Switch>().gameObject));
+		Assert.True(vision.HasLOSToGameObject(Play.Lamp("principal office").GetComponentInChildren<Switch>().gameObject));
+		Assert.False(vision.HasLOSToGameObject(Play.Lamp("class room").GetComponentInChildren<Switch>().gameObject));
 		// GhostFace in the corridor is seen through the doorway only
-		Assert.False(vision.HasLOSToGameObject(TheGhostFace.gameObject));
+		Assert.False(vision.HasLOSToGameObject(Play.GhostFace.gameObject));
 		victim.transform.position = new Vector3(0f, 0f, 1f);
-		Assert.True(vision.HasLOSToGameObject(TheGhostFace.gameObject));
+		Assert.True(vision.HasLOSToGameObject(Play.GhostFace.gameObject));
 	}
 
 	[Fact]
 	public void SoundsAreHeardInTheirRoomOrWithinTheirRangeUntilTheyEnd()
 	{
-		StartLevel("level1", 1);
-		Victim cheerleader = Find(Victim.VictimType.Cheerleader);	// class room, (-4, -0.5)
-		Victim jock = Find(Victim.VictimType.Jock);					// class room, (-7.5, 3.5)
-		Victim nerd = Find(Victim.VictimType.MaleNerd);				// office, (2, -0.5)
+		Play.StartPlaying(1);
+		Victim cheerleader = Play.VictimOfType(Victim.VictimType.Cheerleader);	// class room, (-4, -0.5)
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);					// class room, (-7.5, 3.5)
+		Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);				// office, (2, -0.5)
 		cheerleader.StopAI();
 		jock.StopAI();
 		nerd.StopAI();
@@ -399,8 +354,8 @@ public class VictimTests : IDisposable
 		Assert.False(cheerleader.GetHearing().CanHearSomething());
 
 		// running footsteps: GhostFace's room (the corridor) and 3 m around
-		TheGhostFace.transform.position = new Vector3(2f, 0f, -2.8f);
-		Sound.AddRunningFootstepsSound(TheGhostFace);
+		Play.GhostFace.transform.position = new Vector3(2f, 0f, -2.8f);
+		Sound.AddRunningFootstepsSound(Play.GhostFace);
 		Assert.True(nerd.GetHearing().CanHearSomething());
 		Assert.False(cheerleader.GetHearing().CanHearSomething());
 		Assert.Equal(new Vector3(2f, 0f, -2.8f), nerd.GetHearing().GetPositionOfLatestSoundHeard());
@@ -409,11 +364,11 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void VictimsRememberLampsAndCorpses()
 	{
-		StartLevel("level1", 1);
-		Victim jock = Find(Victim.VictimType.Jock);			// class room
-		Victim cheerleader = Find(Victim.VictimType.Cheerleader);	// class room, facing the jock's corner
-		Switch classSwitch = Lamp("class room").GetComponentInChildren<Switch>();
-		Switch officeSwitch = Lamp("principal office").GetComponentInChildren<Switch>();
+		Play.StartPlaying(1);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);			// class room
+		Victim cheerleader = Play.VictimOfType(Victim.VictimType.Cheerleader);	// class room, facing the jock's corner
+		Switch classSwitch = Play.Lamp("class room").GetComponentInChildren<Switch>();
+		Switch officeSwitch = Play.Lamp("principal office").GetComponentInChildren<Switch>();
 		jock.StopAI();
 		cheerleader.StopAI();
 		Assert.True(jock.GetMemory().IsSwitchInMemory(classSwitch));
@@ -421,15 +376,15 @@ public class VictimTests : IDisposable
 		Assert.False(jock.GetMemory().IsSwitchInMemory(officeSwitch));
 
 		// a lamp switched off in sight is remembered off
-		classSwitch.ToggleOnOff(TheGhostFace.gameObject);
+		classSwitch.ToggleOnOff(Play.GhostFace.gameObject);
 		Assert.False(jock.GetMemory().GetRememberedSwitchState(classSwitch));
-		classSwitch.ToggleOnOff(TheGhostFace.gameObject);
+		classSwitch.ToggleOnOff(Play.GhostFace.gameObject);
 
 		// the corpse frightens those who see it fall, once
 		Play.Do("wait 6.5");
 		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
-		Kill(jock);
-		Assert.True(RunUntil(() => cheerleader.GetMemory().HasSeenDeadVictimBefore(jock), 4f));
+		Play.Kill(jock);
+		Assert.True(Play.RunUntil(() => cheerleader.GetMemory().HasSeenDeadVictimBefore(jock), 4f));
 		Assert.Equal(Fear.FearState.terrified, cheerleader.GetFear().GetFearState());
 		Play.Do("wait 6.5");
 		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
@@ -440,10 +395,10 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void UnstickingWithFearStartlesTheFriendFollowedAndTheFollowers()
 	{
-		StartLevel("level1", 1);
-		Victim jock = Find(Victim.VictimType.Jock);
-		Victim cheerleader = Find(Victim.VictimType.Cheerleader);
-		Victim nerd = Find(Victim.VictimType.MaleNerd);
+		Play.StartPlaying(1);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);
+		Victim cheerleader = Play.VictimOfType(Victim.VictimType.Cheerleader);
+		Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
 		Friends friends = jock.GetFriends();
 
 		friends.SetFriendToBeFollowed(cheerleader);
