@@ -191,7 +191,7 @@ public class KillTests
 		Victim cheerleader = Play.VictimOfType(Victim.VictimType.Cheerleader);
 		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);
 
-		Play.Kill(nerd);											// in the principal office, unseen
+		Play.Kill(nerd);										// in the principal office, unseen
 		Assert.Contains("Principal Office", BonusTitles(score));
 		Assert.DoesNotContain("Detention", BonusTitles(score));
 		Assert.DoesNotContain("Sneaky", BonusTitles(score));	// a bonus the game leaves out
@@ -200,7 +200,7 @@ public class KillTests
 		Play.Kill(cheerleader);									// the jock still alive in her room
 		Assert.Contains("Jock Shock", BonusTitles(score));
 
-		Switch fitnessLamp = GameObject.Find("Lamp fitness room").GetComponentInChildren<Switch>();
+		Switch fitnessLamp = Play.Lamp("fitness room").GetComponentInChildren<Switch>();
 		fitnessLamp.ToggleOnOff(Play.GhostFace.gameObject);
 		MoveDeadVictim(jock, new Vector3(6f, 0f, 2f));		// into the dark fitness room
 		Play.Kill(jock);
