@@ -170,6 +170,7 @@ public class Victim : MonoBehaviour, ISwitchListener {
         if(currentRoom == null)
         {
             Application.Quit();
+            return;
         }
         
         room = currentRoom.collider.gameObject.GetComponent<Room>();
@@ -256,7 +257,7 @@ public class Victim : MonoBehaviour, ISwitchListener {
     {
         if(collider.CompareTag("room"))
         {
-            room.RemoveVictim(this);
+            collider.gameObject.GetComponent<Room>().RemoveVictim(this);
         }
     }
     
@@ -499,6 +500,7 @@ public class Victim : MonoBehaviour, ISwitchListener {
                     memory.GetLastRoomInvestigated() != currentRoom)
         {
             stateMachine.ChangeToState_InvestigateRoom();
+            return;
         }
         
         

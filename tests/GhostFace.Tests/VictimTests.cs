@@ -222,6 +222,25 @@ public class VictimTests : IDisposable
 	// ---- the rules the jobs rest on
 
 	[Fact]
+	public void ACopPullsItsGunAsFastEachTimeItGoesToShoot()
+	{
+		Play.StartPlaying(1);
+		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
+		Play.Do("wait 4");
+		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
+		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+		AnimationState pullGun = cop.GetComponentInChildren<Animation>()["Pull_Gun"];
+		for (int i = 0; i < 2; i++)
+		{
+			cop.GetStateMachine().ForceToDoNothing();
+			cop.GetStateMachine().ChangeToState_CopShootAtGF();
+			Assert.Equal("AIState_CopShootAtGF", State(cop));
+			Assert.Equal(2f, pullGun.speed);
+		}
+	}
+
+	[Fact]
 	public void TheStateMachineSwitchesByPriorityAndInterruptibility()
 	{
 		Play.StartPlaying(1);
@@ -390,6 +409,49 @@ public class VictimTests : IDisposable
 		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
 		cheerleader.SendMessage("ReactToAnyCorpseFoundInRoom");
 		Assert.Equal(Fear.FearState.normal, cheerleader.GetFear().GetFearState());
+	}
+
+	[Fact]
+	public void AVictimWithoutACharacterControllerWalksByItsTransformAndStops()
+	{
+		Play.StartPlaying(1);
+		Victim nerd = Play.VictimOfType(Victim.VictimType.MaleNerd);
+		AIFollow follow = nerd.GetFollow();
+		typeof(AIFollow).GetField("controller", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(follow, null);
+		Vector3 before = nerd.transform.position;
+		nerd.MoveToTarget(new Vector3(-1f, 0f, 3.5f));
+		Play.Do("wait 1");
+		Assert.True(FlatDistance(before, nerd.transform.position) > 0.5f);
+		follow.ForceStop();
+		Assert.DoesNotContain(Play.Log, line => line.Contains("Exception"));
+	}
+
+	[Fact]
+	public void APathPassesNearGhostFaceOnItsLastLegToo()
+	{
+		Play.StartPlaying(1);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);	// class room
+		AIFollow follow = jock.GetFollow();
+		jock.MoveToTarget(new Vector3(2f, 0f, 4f));					// in the office, through the corridor
+		Assert.True(Play.RunUntil(() => follow.GetNumWaypointsRemaining() >= 2, 1f));
+		int last = follow.GetNumWaypointsRemaining() - 1;
+		Vector3 lastLeg = (follow.GetFutureWaypoint(last - 1) + follow.GetFutureWaypoint(last)) * 0.5f;
+		Play.GhostFace.transform.position = new Vector3(-8.5f, 0f, 4.5f);
+		Assert.False(follow.DoesFuturePathPassNearGhostFace());
+		Play.GhostFace.transform.position = new Vector3(lastLeg.x, 0f, lastLeg.z);
+		Assert.True(follow.DoesFuturePathPassNearGhostFace());
+	}
+
+	[Fact]
+	public void AFleeingVictimThatCanReachNoRoomGivesUpAfterAWhile()
+	{
+		Play.StartPlaying(1);
+		Victim jock = Play.VictimOfType(Victim.VictimType.Jock);
+		jock.GetStateMachine().ChangeToState_Flee();
+		int start = Time.frameCount;
+		// every path it asks for fails: once no room is left to try, it stays trapped for a grace period, then fails
+		Assert.True(Play.RunUntil(() => { jock.PathError(); return State(jock) != "AIState_Flee"; }, 6f));
+		Assert.True(Time.frameCount - start > 60);
 	}
 
 	[Fact]

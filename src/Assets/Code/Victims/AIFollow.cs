@@ -263,7 +263,10 @@ public class AIFollow : MonoBehaviour
 		{
 			animator.SetSpeed(0f);
 		}
-		controller.SimpleMove(Vector3.zero);
+		if (controller)
+		{
+			controller.SimpleMove(Vector3.zero);
+		}
 	}
 	
 	public void RotateTowards(Vector3 position)
@@ -352,7 +355,7 @@ public class AIFollow : MonoBehaviour
 			
 			if (animator != null)
 			{
-				animator.SetSpeed(controller.velocity.magnitude);
+				animator.SetSpeed(controller ? controller.velocity.magnitude : moveVector.magnitude);
 			}
 			
 		}
@@ -414,7 +417,7 @@ public class AIFollow : MonoBehaviour
 		{
 			myRadius = GetComponent<CapsuleCollider>().radius;
 		}
-		else
+		else if (controller)
 		{
 			myRadius = controller.radius * 1f;					
 		}
@@ -504,7 +507,7 @@ public class AIFollow : MonoBehaviour
 			}
 			firstPoint = secondPoint;
 			currentWpIndex++;
-			if (currentWpIndex >= waypoints.Length - 1)
+			if (currentWpIndex >= waypoints.Length)
 			{
 				break;
 			}

@@ -67,7 +67,7 @@ public class AIState_CopShootAtGF: IState<Victim>
 	public IEnumerator PullGun (Victim cop)
 	{
 		anim["Pull_Gun"].wrapMode = WrapMode.ClampForever;
-		anim["Pull_Gun"].speed *= 2;
+		anim["Pull_Gun"].speed = 2;
 		anim.CrossFade("Pull_Gun");
 
 		// turn off collider for cop in nav graph to avoid any

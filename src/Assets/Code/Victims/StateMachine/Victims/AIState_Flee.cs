@@ -65,6 +65,10 @@ public class AIState_Flee: IState<Victim>
 			
 			ReplanIfGFBlockingOurWay(victim);
 		}
+		else if (isVictimTrapped == true)
+		{
+			timeTrapped += Time.deltaTime;
+		}
 	}
 	
 	private void ReplanIfGFBlockingOurWay(Victim victim)
@@ -100,7 +104,7 @@ public class AIState_Flee: IState<Victim>
 	
 	public bool HasFailed(Victim victim)
 	{
-		return false;
+		return isVictimTrapped && timeTrapped > howLongToBeTrappedBeforeExitingState;
 	}
 	
 	public int GetPriority()
