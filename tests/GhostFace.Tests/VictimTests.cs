@@ -47,6 +47,17 @@ public class VictimTests : IDisposable
 		return (a - b).magnitude;
 	}
 
+	// Level 1: GhostFace kills the nerd from the corridor, and the cop sent after the kill arrives
+	static Cop CopAfterAKill()
+	{
+		Play.StartPlaying(1);
+		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
+		Play.Do("wait 4");
+		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
+		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
+		return (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+	}
+
 	// ---- the jobs, played in the level
 
 	[Fact]
@@ -149,12 +160,7 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void AFrightenedVictimSticksToTheCopInItsRoom()
 	{
-		Play.StartPlaying(1);
-		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
-		Play.Do("wait 4");
-		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
-		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
-		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+		Cop cop = CopAfterAKill();
 		Assert.True(Play.RunUntil(() => State(cop) == "AIState_CopPatrol" && Time.timeScale > 0f, 5f));
 
 		// the cheerleader walks into the corridor by the cop and is frightened there
@@ -224,12 +230,7 @@ public class VictimTests : IDisposable
 	[Fact]
 	public void ACopPullsItsGunAsFastEachTimeItGoesToShoot()
 	{
-		Play.StartPlaying(1);
-		Play.Do(Play.TapAt(new Vector3(-3f, 0f, -2.8f)));
-		Play.Do("wait 4");
-		Play.Kill(Play.VictimOfType(Victim.VictimType.MaleNerd));
-		Assert.True(Play.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Cop)) != null, 6f));
-		Cop cop = (Cop)UnityEngine.Object.FindObjectOfType(typeof(Cop));
+		Cop cop = CopAfterAKill();
 		AnimationState pullGun = cop.GetComponentInChildren<Animation>()["Pull_Gun"];
 		for (int i = 0; i < 2; i++)
 		{
