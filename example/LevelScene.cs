@@ -185,10 +185,10 @@ public static class LevelScene
 			// The bones Cop.Awake walks down to the left hand, and the gun with its muzzle light
 			Transform bone = v.transform;
 			foreach (string name in "Cop/Root/Waist/Chest/ShoulderBone/Left_Keybone/Left_Shoulder/Left_Elbow/Left_Hand".Split('/'))
-				bone = Child(bone, name, new Vector3(0.3f, 1.0f, 0.2f)).transform;
+				bone = Child(bone, name, v.transform.position + new Vector3(0.3f, 1.0f, 0.2f) - bone.position).transform;
 			GameObject gun = Child(v.transform, "Gun", new Vector3(0.3f, 1.0f, 0.4f));
 			gun.AddComponent<Light>();
-			Child(gun.transform, "cop_gun", new Vector3(0.3f, 1.0f, 0.4f)).AddComponent<MeshRenderer>();
+			Child(gun.transform, "cop_gun", Vector3.zero).AddComponent<MeshRenderer>();
 		}
 		return v.transform;
 	}

@@ -210,6 +210,23 @@ public class KillTests
 	}
 
 	[Fact]
+	public void AVictimOutsideEveryRoomIsScoredAtItsKillAndAtTheLevelsEnd()
+	{
+		Play.StartPlaying(1);
+		Score score = GameStateManager.Instance.Score;
+		VictimSpawner spawner = (VictimSpawner)Object.FindObjectOfType(typeof(VictimSpawner));
+		// a jock east of the floor plan, in no room
+		Victim jock = ((Transform)Object.Instantiate(spawner.jockPrefab, new Vector3(12f, 0f, 0f), spawner.jockPrefab.rotation)).GetComponent<Victim>();
+		Assert.Null(jock.GetCurrentRoom());
+		jock.GetFear().SetDead();
+		jock.ShowScore();
+		Assert.Equal(Victim.VictimType.Jock, score.ScoreEntries.Last().victimType);
+
+		score.ScoreEndOfLevel();
+		Assert.Contains(Localization.GetString("SCORE_EndLevel_TimeBonus"), BonusTitles(score));
+	}
+
+	[Fact]
 	public void TheGhostAndPlayDeadWidgetsChangeGhostFaceUntilTappedAgain()
 	{
 		Play.StartPlaying(1);

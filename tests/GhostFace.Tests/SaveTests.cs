@@ -30,4 +30,27 @@ public class SaveTests
 		Settings.Instance.Load();
 		Assert.Equal(70, Settings.Instance.Global.MusicVolume);
 	}
+
+	[Fact]
+	public void StatisticsSavedBeforeAStatExistedOrCutShortStillLoadAndSaveAgain()
+	{
+		Statistics.Instance.Save();
+		string before = PlayerPrefs.GetString("statistics");
+		// a save from before most stats and victim types were counted
+		PlayerPrefs.SetString("statistics", "{\"count_stats\":{\"light_count\":3},\"kill_stats\":{\"Jock_kill\":1},\"level_scores\":[]}");
+		Statistics.Instance.Load();
+		Statistics.Instance.IncreaseCountProgress("nowhere_count", 1, 30, Achievements.appear_infront_victims);
+		Statistics.Instance.IncreaseKillProgress(Victim.VictimType.Jock);
+		string saved = PlayerPrefs.GetString("statistics");
+		Assert.Contains("\"light_count\":3", saved);
+		Assert.Contains("\"Jock_kill\":2", saved);
+
+		// a save cut short is left aside, and the next save writes the statistics whole again
+		PlayerPrefs.SetString("statistics", saved.Substring(0, saved.Length / 2));
+		Statistics.Instance.Load();
+		Statistics.Instance.Save();
+		Assert.Equal(saved, PlayerPrefs.GetString("statistics"));
+		PlayerPrefs.SetString("statistics", before);
+		Statistics.Instance.Load();
+	}
 }

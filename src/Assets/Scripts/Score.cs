@@ -249,7 +249,7 @@ public class Score : MonoBehaviour
 		
 		foreach(Victim victim in victimsInLevel)
 		{
-			if(!levelScoreDict.ContainsKey(victim.GetCurrentRoom().GetInstanceID()))
+			if(victim.GetCurrentRoom() != null && !levelScoreDict.ContainsKey(victim.GetCurrentRoom().GetInstanceID()))
 			{
 				if(victim.GetFear().IsDead())
 				{
@@ -453,7 +453,7 @@ public class Score : MonoBehaviour
 				currentEntry.AddBonusScore(10);
 			}
 		}
-		else if(victim.GetVictimType() == Victim.VictimType.Jock)
+		else if(victim.GetVictimType() == Victim.VictimType.Jock && victim.GetCurrentRoom() != null)
 		{
 			Room room = victim.GetCurrentRoom().gameObject.GetComponent<Room>();
 			
@@ -479,6 +479,11 @@ public class Score : MonoBehaviour
 	
 	private void ScoreBonus_Detention(Victim victim)
 	{
+		if(victim.GetCurrentRoom() == null)
+		{
+			return;
+		}
+		
 		Room room = victim.GetCurrentRoom().gameObject.GetComponent<Room>();
 		
 		if(room.roomName == "principal office")

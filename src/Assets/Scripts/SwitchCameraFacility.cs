@@ -8,7 +8,8 @@ public class SwitchCameraFacility : MonoBehaviour
 	private void Start()
 	{
 		gameCam = GameObject.Find("Camera").GetComponent<Camera>();
-		testCam = GameObject.Find("CameraForTesting").GetComponent<Camera>();
+		GameObject testCamObject = GameObject.Find("CameraForTesting");
+		testCam = testCamObject != null ? testCamObject.GetComponent<Camera>() : null;
 
 		if (gameCam != null 
 			&& testCam != null)

@@ -127,9 +127,9 @@ public class Visibility : MonoBehaviour, ISwitchListener
 		{
 			currentRoom = collider;
 
+			room = collider.gameObject.GetComponent<Room>();
 			if (room != null)
 			{
-				room = collider.gameObject.GetComponent<Room>();
 				currentRoom = room.collider;
 			}
 		}

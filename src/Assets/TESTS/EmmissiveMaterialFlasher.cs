@@ -43,7 +43,10 @@ public class EmmissiveMaterialFlasher : MonoBehaviour
 
             foreach( Renderer r in nestedRendererList )
             {
-                rendererList.Add( r );
+                if( !rendererList.Contains( r ) )
+                {
+                    rendererList.Add( r );
+                }
             }
         }
     }

@@ -34,7 +34,7 @@ public class RayCastTester : MonoBehaviour {
 		{
 			CapsuleCollider capsuleCollider = target.GetComponent<CapsuleCollider>();
 
-			Vector3 targetPos = target.collider.transform.position + capsuleCollider.center;
+			Vector3 targetPos = target.collider.transform.position + (capsuleCollider != null ? capsuleCollider.center : Vector3.zero);
 			
 			rayDir = targetPos - rayStart;
 	

@@ -34,7 +34,7 @@ public class SpecialPower_PhoneCall : SpecialPowerWidget
             {
                 Vector3 pv = Camera.main.WorldToViewportPoint(phone.transform.position);
                 
-                if (pv.x > 0 && pv.x < 1 && pv.y > 0 && pv.y < 1)
+                if (pv.z > 0 && pv.x > 0 && pv.x < 1 && pv.y > 0 && pv.y < 1)
                 {
                     phoneToCall = phone.GetComponent<Phone>();
                 }

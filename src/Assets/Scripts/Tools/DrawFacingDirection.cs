@@ -16,6 +16,7 @@ public class DrawFacingDirection : MonoBehaviour
 
 	public void OnDrawGizmos()
 	{
+		Gizmos.color = color;
 		Vector3 dir = transform.TransformDirection(Vector3.forward) * 0.5f;
 		
 		Gizmos.DrawRay(transform.position, dir);

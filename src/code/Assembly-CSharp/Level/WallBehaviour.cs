@@ -35,7 +35,7 @@ public class WallBehaviour : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		var currentCamera = Camera.current;
+		var currentCamera = Camera.main;
 		if (currentCamera == null)
 		{
 			return;
