@@ -33,7 +33,8 @@ public static class Program
 			return null;
 		float[] n = new float[word.Length - 1];
 		for (int i = 1; i < word.Length; i++)
-			float.TryParse(word[i], NumberStyles.Float, CultureInfo.InvariantCulture, out n[i - 1]);
+			if (!float.TryParse(word[i], NumberStyles.Float, CultureInfo.InvariantCulture, out n[i - 1]) && word[0] != "key")
+				return "not a number: " + line;
 		switch (word[0])
 		{
 			case "wait" when n.Length == 1:

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -106,5 +107,50 @@ public class MenuTests
 		Play.Do("wait 11", "tap 480 300", "wait 1", "tap 703 580", "wait 1");
 		Assert.Contains("License is NOT valid", Play.Log);
 		Assert.Equal("menu", Play.Scene);
+	}
+
+	// No level has a single victim: the first level gets one for this case.
+	[Fact]
+	public void VictimInfoOfALevelWithOneVictimShowsNoArrow()
+	{
+		List<Victim.VictimType> victims = Constants.LevelVictims[0].victimList;
+		Constants.LevelVictims[0].victimList = new List<Victim.VictimType> { Victim.VictimType.Cheerleader };
+		try
+		{
+			Play.Start("menu");
+			Play.Do("wait 1", "tap 480 300", "wait 1", "tap 303 580", "wait 1");
+			Assert.True(Play.Shows("1/1"));
+			Assert.False(Play.Shows("Menu/Button_Next-Back"));
+		}
+		finally
+		{
+			Constants.LevelVictims[0].victimList = victims;
+		}
+	}
+
+	// A menu manager of its own, with a page of one sprite.
+	private class Pages : MenuManager
+	{
+	}
+
+	private class Page : Menu
+	{
+		public Page(MenuManager manager) : base(manager)
+		{
+			AddWidget(new SpriteWidget("Menu/Lock"));
+		}
+	}
+
+	[Fact]
+	public void BackFromTheFirstMenuKeepsItShown()
+	{
+		Pages pages = new Pages();
+		Page first = new Page(pages);
+		pages.AddMenu("first", first);
+		pages.GotoMenu("first");
+		pages.Back();
+		pages.Update();
+		Assert.Same(first, pages.ActiveMenu);
+		Assert.True(first.Visible);
 	}
 }

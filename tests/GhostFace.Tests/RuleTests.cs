@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -43,5 +44,37 @@ public class RuleTests
 			Localization.Language = Localization.Languages.en;
 			Localization.Initialize("Localization/locale");
 		}
+	}
+
+	[Fact]
+	public void LowResolutionChosenAfterTheStartLoadsTheLowTextures()
+	{
+		string resources = UnityPlayer.ResourcesPath;
+		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		Directory.CreateDirectory(Path.Combine(dir, "Menu"));
+		File.Copy(Path.Combine(resources, "Menu", "Lock.png"), Path.Combine(dir, "Menu", "LockLow.png"));
+		try
+		{
+			UnityPlayer.ResourcesPath = dir;
+			// a manager of its own, as the game builds it at the start: the shared one stays at high resolution
+			ResourcesManager manager = (ResourcesManager)Activator.CreateInstance(typeof(ResourcesManager), true);
+			manager.SetResourcsManagerType(ResourceTypeLoader.LowRes);
+			Assert.Equal("LockLow", manager.GetTexture("Menu/Lock")?.name);
+		}
+		finally
+		{
+			UnityPlayer.ResourcesPath = resources;
+		}
+	}
+
+	[Fact]
+	public void ASoundIsDoneOnlyOnceItHasStopped()
+	{
+		Play.Start("menu");
+		SoundFile sound = new SoundFile("Audio/button_click_07", null, true);
+		sound.Play();
+		Assert.False(sound.DonePlaying());
+		sound.Stop();
+		Assert.True(sound.DonePlaying());
 	}
 }

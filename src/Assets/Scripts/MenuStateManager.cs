@@ -187,7 +187,6 @@ public class MenuStateManager : MonoBehaviour
         switch(currentState)
         {
             case MenuState.Main:
-                menuManager.Update();
                 break;
             case MenuState.GotoLevelSelect:
                 if (!menuManager.ActiveMenu.Visible)
@@ -436,7 +435,7 @@ public class MenuStateManager : MonoBehaviour
 		if ((arrayPointer + 1 < arraySize) && (arrayPointer > 0))
 			victimInfoChangeStateExternWidgets = VictimInfoMenuExternWidgetChange.NextPrev;
 		// < <|
-		else if ((arrayPointer + 1 == arraySize))
+		else if ((arrayPointer + 1 == arraySize) && (arrayPointer > 0))
 			victimInfoChangeStateExternWidgets = VictimInfoMenuExternWidgetChange.Prev;
 		else if ((arrayPointer == 0) && (arraySize > 1))
 			victimInfoChangeStateExternWidgets = VictimInfoMenuExternWidgetChange.Next;

@@ -51,6 +51,9 @@ public class PlayerDied : Menu
 		
 		polaroid.AddWidget(spriteWidget,Vector2.zero);
 
+		pageIndicator = new TextWidget(baseFont, string.Empty, new Vector2(spriteWidget.GetHitRect().width * 0.2f, 50f));
+		polaroid.AddWidget(pageIndicator, new Vector2(spriteWidget.GetHitRect().width * 0.75f, heightPortrait * 0.85f));
+
         generalGroupWidgetAnimation.AddWidget(polaroid,vector);
 		
 		TextWidget textWidget;

@@ -70,9 +70,9 @@ public sealed class ResourcesManager
 
     public void SetResourcsManagerType(ResourceTypeLoader type)
     {
-        if (loaderType != ResourceTypeLoader.None)
+        if (loaderType != ResourceTypeLoader.HighRes)
         {
-            //We should only be able to set this once
+            //We should only be able to set this once: Init chose high resolution until then
             return;
         }
 

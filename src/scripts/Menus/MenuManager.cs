@@ -102,7 +102,7 @@ public abstract class MenuManager
             previousMenus.Pop();
         }
 
-        if(!goToCurrent && !goBack)
+        if(!goToCurrent && !goBack && activeMenu != null)
         {
             previousMenus.Push(activeMenu);
         }

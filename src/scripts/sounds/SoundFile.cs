@@ -45,7 +45,7 @@ public class SoundFile
         if (parentGameObject == null)
             return true;
         
-        return audioFilePlayer.isPlaying;
+        return !audioFilePlayer.isPlaying;
         
     }
 

@@ -23,7 +23,7 @@ public static class Localization {
         string next;
         while ((next = sr.ReadLine()) != null) {
             List<string> tokens = GetTokens(next, sr);
-            if (tokens.Count != 0) {
+            if (tokens.Count > ((int)Language) + 1) {
                 string key = tokens[0].Replace("\"", string.Empty);
                 string value = tokens[((int)Language) + 1].Replace("\"", string.Empty);
                 value = value.Replace("|", "\n");
@@ -68,7 +68,9 @@ public static class Localization {
             }
             if (i == input.Length - 1 && isQuoted) {
                 string next = sr.ReadLine();
-                input += "\n" + next;
+                if (next != null) {
+                    input += "\n" + next;
+                }
             }
             if (current == ',' || i == input.Length - 1) {
                 if (!isQuoted) {

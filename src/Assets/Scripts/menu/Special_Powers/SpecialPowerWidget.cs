@@ -72,6 +72,7 @@ public abstract class SpecialPowerWidget : SpriteWidget
                     if (timeActiveSoFar > timeSkillIsActiveFor)
                     {
                         EndPower();
+                        return;
                     }
                 }
 

@@ -46,9 +46,9 @@ public class SpriteWidget : Widget
             base.SetPosition( position );
         }
 
-        pivot = position;
-        pivot.x += texture.width / 2;
-        pivot.y += texture.height / 2;
+        pivot = this.position;
+        pivot.x += texture.width * scale.x / 2;
+        pivot.y += texture.height * scale.y / 2;
 
         calcDrawRect();
     }

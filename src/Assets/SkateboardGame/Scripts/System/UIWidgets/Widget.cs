@@ -221,7 +221,7 @@ public abstract class Widget
 
     public override string ToString()
     {
-        return string.Format( "[Widget] " + Name );
+        return string.Format( "[Widget] {0}", Name );
     }
 
     public bool Visible

@@ -177,6 +177,11 @@ public class WidgetGroup : Widget
             }
         }
 
+        if( minX > maxX )
+        {
+            return new Rect( 0, 0, 0, 0 );
+        }
+
         Rect hitRect = new Rect( minX, minY, maxX - minX, maxY - minY );
 
         return hitRect;
