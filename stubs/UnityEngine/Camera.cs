@@ -28,8 +28,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera current { get { return main; } }
-
 		float TanHalfFov { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
 		// viewport x,y (0..1 from the bottom left) and z = distance along the view direction

@@ -278,8 +278,12 @@ public sealed class Statistics {
 		try {
 			JsonData data = JsonMapper.ToObject(saveData);
 			//Load all stats over the defaults, keeping the keys the save data does not have yet
-			foreach (KeyValuePair<string, int> stat in JsonMapper.ToObject<Dictionary<string, int>>(data["count_stats"].ToJson())) countMap[stat.Key] = stat.Value;
-			foreach (KeyValuePair<string, int> stat in JsonMapper.ToObject<Dictionary<string, int>>(data["kill_stats"].ToJson())) killMap[stat.Key] = stat.Value;
+			foreach (KeyValuePair<string, int> stat in JsonMapper.ToObject<Dictionary<string, int>>(data["count_stats"].ToJson())) {
+				countMap[stat.Key] = stat.Value;
+			}
+			foreach (KeyValuePair<string, int> stat in JsonMapper.ToObject<Dictionary<string, int>>(data["kill_stats"].ToJson())) {
+				killMap[stat.Key] = stat.Value;
+			}
 			//Load level properties
 			for (int i = 0; i < data["level_scores"].Count; i++) {
 				JsonData levelScore = data["level_scores"][i];
