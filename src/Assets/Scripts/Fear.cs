@@ -19,7 +19,7 @@ public class Fear : MonoBehaviour
     private FearState currentFearState = FearState.normal;
     private FearState minFearState = FearState.normal;
     private bool isDead = false;
-    private float timeSinceLastFrightened = 0.0f;
+    private float coolDownTimeLeft = 0.0f;
     private Victim victim;
 
     // flags used for ai think loop
@@ -63,7 +63,7 @@ public class Fear : MonoBehaviour
         isDead = false;
         currentFearState = FearState.normal;
         minFearState = FearState.normal;
-        timeSinceLastFrightened = 0.0f;
+        coolDownTimeLeft = 0.0f;
         victim = this.transform.GetComponent<Victim>();
     }
 
@@ -71,9 +71,9 @@ public class Fear : MonoBehaviour
     {
         if (isDead == false)
         {
-            timeSinceLastFrightened -= Time.deltaTime;
+            coolDownTimeLeft -= Time.deltaTime;
 
-            if (timeSinceLastFrightened < 0.0f && currentFearState > FearState.normal)
+            if (coolDownTimeLeft < 0.0f && currentFearState > FearState.normal)
             {
                 currentFearState = FearState.normal;
             }
@@ -143,7 +143,7 @@ public class Fear : MonoBehaviour
 			if( numPoints > 0 )
 			{
 				hasJustBeenFrightened = true;
-				timeSinceLastFrightened = coolDownPeriodInSecs;
+				coolDownTimeLeft = coolDownPeriodInSecs;
 			
 				currentFearState += numPoints;
 
@@ -175,7 +175,7 @@ public class Fear : MonoBehaviour
 
     public bool IsInCooldownPeriod()
     {
-        return timeSinceLastFrightened > 0.0f;
+        return coolDownTimeLeft > 0.0f;
     }
 
     public FearState GetFearState()

@@ -25,7 +25,7 @@ public class Room : MonoBehaviour
 	
 	}
 	
-	public bool IsPostionInside(Vector3 position)
+	public bool IsPositionInside(Vector3 position)
 	{
 		
 		return collider.bounds.Contains(position);

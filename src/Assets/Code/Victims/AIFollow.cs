@@ -472,10 +472,10 @@ public class AIFollow : MonoBehaviour
 		float minDistFromWaypointToBeConsideredNear = 0.5f; // how close to a position we deem ourselves to be 'near' 
 		while (numWaypointsToLookAhead > 0 &&  checkWaypointIndex < waypoints.Length)
 		{
-			Vector3 waypointToGfCoCo = position - waypoints[checkWaypointIndex];
-			waypointToGfCoCo.y = 0;
+			Vector3 waypointToPosition = position - waypoints[checkWaypointIndex];
+			waypointToPosition.y = 0;
 			
-			if (waypointToGfCoCo.sqrMagnitude < minDistFromWaypointToBeConsideredNear*minDistFromWaypointToBeConsideredNear)
+			if (waypointToPosition.sqrMagnitude < minDistFromWaypointToBeConsideredNear*minDistFromWaypointToBeConsideredNear)
 			{
 				return true;
 			}

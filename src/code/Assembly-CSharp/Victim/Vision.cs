@@ -164,9 +164,9 @@ public class Vision : MonoBehaviour
 	}
 	
 	// Used in other scripts
-	public bool HasLOSToGameObject(GameObject obj)
+	public bool HasLOSToGameObject(GameObject target)
 	{
-		if (obj.collider == null) return false;
+		if (target.collider == null) return false;
 
 		Vector3 closerToGroundForRaycastFromVictim = transform.position;
 
@@ -174,14 +174,14 @@ public class Vision : MonoBehaviour
 
 		/* Shoot a raycast at object's collider, if what is shot back is the collider,
 		 * then there is an unobstructed line of sight */
-		Vector3 positionToShootRayAt = obj.collider.transform.position + capsuleCollider.center;
+		Vector3 positionToShootRayAt = target.collider.transform.position + capsuleCollider.center;
 		Vector3 verticalVictimToGhostFace = positionToShootRayAt - closerToGroundForRaycastFromVictim;
 
 		if (Physics.Raycast(closerToGroundForRaycastFromVictim, verticalVictimToGhostFace, out hit, 1000.0f, raycastLayerMask))
 		{
 			hitTag = hit.collider.gameObject.tag;
 			// Easiest way to check if line of sight to player: check for collider.
-			if (hit.collider.gameObject.tag == obj.transform.tag)
+			if (hit.collider.gameObject.tag == target.transform.tag)
 			{
 				return true;
 			}

@@ -75,8 +75,8 @@ public class AIState_CopShootAtGF: IState<Victim>
 
 		boundsToBlockInNavGraph = cop.collider.bounds;
 		
-		AstarPath path = (AstarPath)UnityEngine.Object.FindObjectOfType(typeof(AstarPath));
-		path.SetNodes(false, boundsToBlockInNavGraph, false);
+		AstarPath astar = (AstarPath)UnityEngine.Object.FindObjectOfType(typeof(AstarPath));
+		astar.SetNodes(false, boundsToBlockInNavGraph, false);
 		
 		yield return new WaitForSeconds(anim["Pull_Gun"].length/anim["Pull_Gun"].speed);
 		
@@ -146,8 +146,8 @@ public class AIState_CopShootAtGF: IState<Victim>
 
 	public void Exit(Victim cop)
 	{
-		AstarPath path = (AstarPath)UnityEngine.Object.FindObjectOfType(typeof(AstarPath));
-		path.SetNodes(true, boundsToBlockInNavGraph, true);
+		AstarPath astar = (AstarPath)UnityEngine.Object.FindObjectOfType(typeof(AstarPath));
+		astar.SetNodes(true, boundsToBlockInNavGraph, true);
 		anim.Stop();
 	}
 	

@@ -159,11 +159,11 @@ public class AIState_Flee: IState<Victim>
 	{
 		if (victim.GetVision().KnowsWhereGhostFaceIs())
 		{
-			float gfToCoCoDist = (ghostFace.transform.position - victim.transform.position).sqrMagnitude;
-			Vector3 coCoFuturePos = CalculateFuturePos(victim);
-			float gfToFocusedFuturePosDist = (ghostFace.transform.position - coCoFuturePos).sqrMagnitude;
+			float gfToVictimDist = (ghostFace.transform.position - victim.transform.position).sqrMagnitude;
+			Vector3 victimFuturePos = CalculateFuturePos(victim);
+			float gfToFuturePosDist = (ghostFace.transform.position - victimFuturePos).sqrMagnitude;
 			
-			if (gfToFocusedFuturePosDist < gfToCoCoDist)
+			if (gfToFuturePosDist < gfToVictimDist)
 			{
 				Reset(victim);
 				return true;
