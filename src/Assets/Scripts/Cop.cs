@@ -38,8 +38,7 @@ public class Cop : Victim
 		
 		numTimesFiredGun = 0;
 
-		Transform tempTransform = transform.Find("Gun");
-		gunFireLight = tempTransform.gameObject.GetComponent<Light>();
+		gunFireLight = transform.Find("Gun").gameObject.GetComponent<Light>();
 		gunFireLight.enabled = false;
 		gunTimeGunLightIsStillOn = 0f;
     }

@@ -81,8 +81,6 @@ public class Visibility : MonoBehaviour, ISwitchListener
 		RaycastHit raycastHit;
 		if (Physics.Raycast(ray, out raycastHit, 3000, rayCastLayerMask.value))
 		{
-			string name = raycastHit.collider.gameObject.tag;
-
 			if (raycastHit.collider.gameObject.tag == "Player")
 			{
 				return true;
@@ -99,13 +97,12 @@ public class Visibility : MonoBehaviour, ISwitchListener
 		if (DoesRayFromPositionHitGhostFace(theSwitch.gameObject.transform.position))
 		{
 			// then we should base our lit state on the lampstate
-			var attached = theSwitch.GetAttachedObject();
-			var tp = attached.GetType();
-			if (tp == typeof(LampState))
+			var attachedType = theSwitch.GetAttachedObject().GetType();
+			if (attachedType == typeof(LampState))
 			{
 				DetermineVisibility();
 			}
-			else if (tp == typeof(MotionSensor))
+			else if (attachedType == typeof(MotionSensor))
 			{
 			}
 		}

@@ -342,7 +342,7 @@ public class AIFollow : MonoBehaviour
 			{
 				// the controller is what we want to use
 				moveVector = lookAheadDir * speed * cosTheta * cosTheta;
-				bool movedOK = controller.SimpleMove(moveVector);
+				controller.SimpleMove(moveVector);
 			}
 			else
 			{			

@@ -23,8 +23,7 @@ public class FriendTable
 
 	public static FriendType GetAssociationBetween(Victim x, Victim y)
 	{
-		FriendType output = associationTable[(int)x.GetVictimType(), (int)y.GetVictimType(), (int)x.GetFear ().GetFearState()];
-		return output;
+		return associationTable[(int)x.GetVictimType(), (int)y.GetVictimType(), (int)x.GetFear ().GetFearState()];
 	}
 
 	static void CreateTable()

@@ -93,7 +93,7 @@ public class AIState_CopChaseGF: IState<Victim>
 	
 	public void OnDrawGizmos()
 	{
-		Gizmos.color = Color.blue;;
+		Gizmos.color = Color.blue;
 		Gizmos.DrawSphere(copObj.GetVision().GetPosLastSeenGhostFace(), 0.15f);
 	}
 }

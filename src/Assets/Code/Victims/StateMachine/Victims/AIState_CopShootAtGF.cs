@@ -106,8 +106,7 @@ public class AIState_CopShootAtGF: IState<Victim>
 		anim.CrossFade("Shoot_Gun");
 		gunFireSound.Play();
 		
-		Cop tmpCop = (Cop)cop;
-		tmpCop.FireLightOn();
+		((Cop)cop).FireLightOn();
 		
 		// only add the gun shot sound once, when one shot has already been fired
 		if (numShotsFired == 1)

@@ -98,8 +98,7 @@ public class AIState_Flee: IState<Victim>
 	
 	public bool IsInterruptible(Victim victim)
 	{
-		bool val = follow.HasReachedTarget() && (victim.IsPathError() == false) && (IsIntimidatedByGhostFace(victim) == false);
-		return val;
+		return follow.HasReachedTarget() && (victim.IsPathError() == false) && (IsIntimidatedByGhostFace(victim) == false);
 	}
 	
 	public bool HasFailed(Victim victim)
