@@ -296,15 +296,15 @@ public class AIFollow : MonoBehaviour
 	
 	public bool IsFacingPosition(Vector3 position, float cosOfThreshold)
 	{
-		Vector3 direction1 = position - transform.position;
-		direction1.y = 0;
-		direction1.Normalize();
+		Vector3 directionToPosition = position - transform.position;
+		directionToPosition.y = 0;
+		directionToPosition.Normalize();
 		
-		Vector3 direction2 = transform.TransformDirection(Vector3.forward);
-		direction2.y = 0;
-		direction2.Normalize();
+		Vector3 forwardDirection = transform.TransformDirection(Vector3.forward);
+		forwardDirection.y = 0;
+		forwardDirection.Normalize();
 		
-		float cosTheta = Vector3.Dot(direction1, direction2);
+		float cosTheta = Vector3.Dot(directionToPosition, forwardDirection);
 		return cosTheta > cosOfThreshold;
 	}
 	

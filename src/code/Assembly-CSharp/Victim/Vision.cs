@@ -175,9 +175,9 @@ public class Vision : MonoBehaviour
 		/* Shoot a raycast at object's collider, if what is shot back is the collider,
 		 * then there is an unobstructed line of sight */
 		Vector3 positionToShootRayAt = target.collider.transform.position + capsuleCollider.center;
-		Vector3 verticalVictimToGhostFace = positionToShootRayAt - closerToGroundForRaycastFromVictim;
+		Vector3 rayToTarget = positionToShootRayAt - closerToGroundForRaycastFromVictim;
 
-		if (Physics.Raycast(closerToGroundForRaycastFromVictim, verticalVictimToGhostFace, out hit, 1000.0f, raycastLayerMask))
+		if (Physics.Raycast(closerToGroundForRaycastFromVictim, rayToTarget, out hit, 1000.0f, raycastLayerMask))
 		{
 			hitTag = hit.collider.gameObject.tag;
 			// Easiest way to check if line of sight to player: check for collider.
@@ -186,7 +186,7 @@ public class Vision : MonoBehaviour
 				return true;
 			}
 			// If collider is NOT player, but collider is further than player, there is still line of sight
-			else if (hit.distance * hit.distance > verticalVictimToGhostFace.sqrMagnitude)
+			else if (hit.distance * hit.distance > rayToTarget.sqrMagnitude)
 			{
 				return true;
 			}
