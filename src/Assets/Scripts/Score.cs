@@ -290,7 +290,6 @@ public class Score : MonoBehaviour
 					levelScoreDict[victim.GetCurrentRoom().GetInstanceID()] = 1;
 				}	
 				
-				int roomCount = levelScoreDict[victim.GetCurrentRoom().GetInstanceID()];
 				if(levelScoreDict[victim.GetCurrentRoom().GetInstanceID()] >= 3)
 				{
 					currentEntry.AddBonusScore(500,Localization.GetString("SCORE_EndLevel_ThreeInARoom"));

@@ -43,8 +43,7 @@ public class ScoreEvent : Menu
 
             eventGroup.AddWidget(killTextwidget, new Vector2(killTextGroupSize.x*0.08f, 0));
 
-            Rect groupRect = killTextwidget.GetHitRect();
-            Vector2 groupSize = groupRect.size;
+            Vector2 groupSize = killTextwidget.GetHitRect().size;
             Vector2 groupPosition = new Vector2((Constants.ScreenWidth - groupSize.x) / 2, Constants.ScreenHeight * 0.25f - groupSize.y / 2);
             Vector2 groupInitialPosition = new Vector2(Constants.ScreenWidth, groupPosition.y);
             eventGroup.SetAnimation(new WidgetAnimation(groupInitialPosition, 0, groupPosition, 2, 0.2f));

@@ -144,9 +144,7 @@ public class SpecialPower_Ghost : SpecialPowerWidget
 			}
 		}
         
-        bool zombieAnimation = !ghostFace.IsZombie;
-        
-        return zombieAnimation;
+        return !ghostFace.IsZombie;
     }
     
     public override bool IsEnabled()
