@@ -108,7 +108,7 @@ public sealed class Statistics {
 	/// Level.
 	/// </param>
 	public LevelScore GetLevelScore(int level) {
-		level = Mathf.Clamp(level, 1, 6);
+		level = Mathf.Clamp(level, 1, Constants.MaxLevels);
 		return Constants.LevelScores[level];
 	}
 	

@@ -44,7 +44,7 @@ public class State_BeingDraggedByPlayer : IState<GhostFace>
 				}
 			}
 
-			if (ghostFace.GetTimeSinceLastFailedKillAttempt() > 2.0f)
+			if (ghostFace.GetTimeSinceLastFailedKillAttempt() > Constants.GhostFaceFreezePenaltyWhenQTEMiss)
 			{
 				TriggerQTEIfCloseToTargetVictim(ghostFace);
 			}
