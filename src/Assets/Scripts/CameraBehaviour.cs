@@ -260,17 +260,17 @@ public class CameraBehaviour : MonoBehaviour
     private void UpdateCutScene()
     {
         float currentTime = Time.realtimeSinceStartup;
-        float ut = currentTime - previousTime;	
+        float deltaTime = currentTime - previousTime;	
         previousTime = currentTime;	
         
-        if (ut > 0.05f) ut = 0.05f; //Smoothing weird occurence when commuting back and forth? 
+        if (deltaTime > 0.05f) deltaTime = 0.05f; //Smoothing weird occurence when commuting back and forth? 
 
-        cutSceneTimePast += ut;
+        cutSceneTimePast += deltaTime;
 
         Vector3 targetPos = copSpawnPosition - startCamOffset;
 
         float speed = 1.0f;
-        transform.position = Vector3.Lerp(transform.position, targetPos, ut * speed);
+        transform.position = Vector3.Lerp(transform.position, targetPos, deltaTime * speed);
         transform.rotation = startRotation;
     }
 }

@@ -329,8 +329,8 @@ public class QTESwipe {
 					}
 					
 					//swipeAngle test
-					float swipeTestAngle = Screen.height / 20;
-					if (vs.sqrMagnitude > swipeTestAngle*swipeTestAngle)
+					float minSwipeLength = Screen.height / 20;
+					if (vs.sqrMagnitude > minSwipeLength*minSwipeLength)
 					{
 						float start = curveAngle + 360f;
 						swipeAngle = swipeAngle + 360f;

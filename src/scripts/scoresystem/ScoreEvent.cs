@@ -133,12 +133,12 @@ public class ScoreEvent : Menu
         }
 
         // Create the multiplier text
-        string string1 = "x" + multiplierStart;
-        Vector2 initialStringSize = TextWidget.MeasureString(string1, Constants.ScoreEventFont) * 2;
+        string multiplierText = "x" + multiplierStart;
+        Vector2 initialStringSize = TextWidget.MeasureString(multiplierText, Constants.ScoreEventFont) * 2;
         yOffset += initialStringSize.y * 0.5f;
 
         Vector2 finalPosition = new Vector2(Constants.ScreenWidth - initialStringSize.x * 3, yOffset);
-        multiplierWidget = new TextWidget(Constants.ScoreEventFont, string1, initialStringSize, 2);
+        multiplierWidget = new TextWidget(Constants.ScoreEventFont, multiplierText, initialStringSize, 2);
         multiplierWidget.SetAnimation(new WidgetAnimation(
             new Vector2(Constants.ScreenWidth, finalPosition.y),
             entriesDelay,
@@ -152,12 +152,12 @@ public class ScoreEvent : Menu
 
         // Create the score text
         finalPosition.y += initialStringSize.y * 1.1f;
-        string string2 = score.ToString();
-        Vector2 finalStringSize = TextWidget.MeasureString(string2, Constants.ScoreEventFont) * 2;
+        string scoreText = score.ToString();
+        Vector2 finalStringSize = TextWidget.MeasureString(scoreText, Constants.ScoreEventFont) * 2;
 
         finalPosition.x -= (finalStringSize.x - initialStringSize.x) / 2;
 
-        scoreWidget = new TextWidget(Constants.ScoreEventFont, string2, finalStringSize, 2);
+        scoreWidget = new TextWidget(Constants.ScoreEventFont, scoreText, finalStringSize, 2);
         scoreWidget.SetAnimation(new WidgetAnimation(
             new Vector2(Constants.ScreenWidth, finalPosition.y),
             entriesDelay,
@@ -229,9 +229,9 @@ public class ScoreEvent : Menu
 
                 multiplierWidget.SetScale(multiplierSize);
 
-                float value = scaleCurve[1].time;
+                float peakTime = scaleCurve[1].time;
 
-                if (prevScaleTime < value && multiplierTime >= value)
+                if (prevScaleTime < peakTime && multiplierTime >= peakTime)
                 {
                     //New multiplier
                     int newMultiplierValue = multiplierStart + 1;

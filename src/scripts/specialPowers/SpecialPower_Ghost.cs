@@ -27,8 +27,8 @@ public class SpecialPower_Ghost : SpecialPowerWidget
 		deactivationMethod = DeactivationMethod.manual;
 		refreshTime = 0;
 
-		Renderer[] r = GameObject.Find("GhostFace").GetComponentsInChildren<Renderer>();
-        foreach(var renderer in r)
+		Renderer[] renderers = GameObject.Find("GhostFace").GetComponentsInChildren<Renderer>();
+        foreach(var renderer in renderers)
         {
             renderer.material.shader = Shader.Find("Character/Normal");
             renderer.material.color = new Color(1, 1, 1, 1);
@@ -47,8 +47,8 @@ public class SpecialPower_Ghost : SpecialPowerWidget
 
        ghostFace.GetComponent<Visibility>().Invisible = true;
 
-		Renderer[] r = GameObject.Find("GhostFace").GetComponentsInChildren<Renderer>();
-		foreach(var renderer in r)
+		Renderer[] renderers = GameObject.Find("GhostFace").GetComponentsInChildren<Renderer>();
+		foreach(var renderer in renderers)
 		{
 			renderer.material.shader = Shader.Find("Character/Transparent");
 
@@ -98,8 +98,8 @@ public class SpecialPower_Ghost : SpecialPowerWidget
     {
         ghostSound.Stop();
 
-		Renderer[] r = GameObject.Find("GhostFace").GetComponentsInChildren<Renderer>();
-        foreach(var renderer in r)
+		Renderer[] renderers = GameObject.Find("GhostFace").GetComponentsInChildren<Renderer>();
+        foreach(var renderer in renderers)
         {
             renderer.material.shader = Shader.Find("Character/Normal");
             renderer.material.color = new Color(1, 1, 1, 1);

@@ -54,11 +54,11 @@ public class State_OperateSwitch : IState<GhostFace>
 
 	private bool IsAtSwitchLocation(GhostFace ghostFace)
 	{
-		Vector3 a = swtch.transform.position - ghostFace.transform.position;
-		a.y = 0.0f;
+		Vector3 toSwitch = swtch.transform.position - ghostFace.transform.position;
+		toSwitch.y = 0.0f;
 
 		float switchReachRadius = collider.radius * 1.2f;
-		return a.sqrMagnitude < switchReachRadius * switchReachRadius;
+		return toSwitch.sqrMagnitude < switchReachRadius * switchReachRadius;
 	}
 	
 	public void Exit(GhostFace ghostFace)
