@@ -284,8 +284,8 @@ public class SlashVictimQTE : MonoBehaviour {
 			isActive = false;
 			Destroy(gameObject);
 			GameStateManager.Instance.ShowMissQTEMenu();
-			((Score)(Object.FindObjectOfType(typeof(Score)))).DecrementScoreMultiplier();
-			((Score)(Object.FindObjectOfType(typeof(Score)))).FailedQTEEvent();
+			((Score)Object.FindObjectOfType(typeof(Score))).DecrementScoreMultiplier();
+			((Score)Object.FindObjectOfType(typeof(Score))).FailedQTEEvent();
 			if(ghostFace != null)
 			{
 				ghostFace.ResetTimeSinceLastFailedKillAttempt();
@@ -305,7 +305,7 @@ public class SlashVictimQTE : MonoBehaviour {
 		GUI.depth = 0;
 		
 		// Darken background
-		GUI.DrawTexture(new Rect((0.0f), (0.0f), (Constants.ScreenWidth), (Constants.ScreenHeight)), background);
+		GUI.DrawTexture(new Rect(0.0f, 0.0f, Constants.ScreenWidth, Constants.ScreenHeight), background);
 		
 		// Draw QTE's
 		
