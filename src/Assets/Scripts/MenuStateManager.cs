@@ -398,15 +398,15 @@ public class MenuStateManager : MonoBehaviour
 
         currentState = MenuState.VictimInfo;
 
-		LevelSelectMenu tempLevel = (LevelSelectMenu)levelSelectManager.GetMenu("selectLevel"  + levelNumber);
+		LevelSelectMenu levelMenu = (LevelSelectMenu)levelSelectManager.GetMenu("selectLevel"  + levelNumber);
 		
 		if (victimMenuDirectionChange == 1)
-		    tempLevel.MoveVictimArrayPointerToPrevVictim ();
+		    levelMenu.MoveVictimArrayPointerToPrevVictim ();
 		else if (victimMenuDirectionChange == 2)
-			tempLevel.MoveVictimArrayPointerToNextVictim ();
+			levelMenu.MoveVictimArrayPointerToNextVictim ();
 
 		//Get new victim menu
-		VictimInfoMenu menu = (VictimInfoMenu) victimInfoManager.GetMenu (tempLevel.GetVictimName ());
+		VictimInfoMenu menu = (VictimInfoMenu) victimInfoManager.GetMenu (levelMenu.GetVictimName ());
 		menu.levelNr = levelNumber;
 		
 		// Add animation widgets for victim menu animations.
@@ -427,8 +427,8 @@ public class MenuStateManager : MonoBehaviour
 			generalGroupWidgetAnimation.SetAnimation(enterAnimation);
 		}
 
-		int 	arrayPointer 	= tempLevel.victimArrayPointerPosition;
-		int		arraySize		= tempLevel.GetVictimListCount();
+		int 	arrayPointer 	= levelMenu.victimArrayPointerPosition;
+		int		arraySize		= levelMenu.GetVictimListCount();
 
 		// Change extern widgets state
 		// |< <>
@@ -449,9 +449,9 @@ public class MenuStateManager : MonoBehaviour
 		generalGroupWidgetAnimation.Hide ();
 
 		// Show the victim
-        Menu m = victimInfoManager.GetMenu (tempLevel.GetVictimName ());
+        Menu m = victimInfoManager.GetMenu (levelMenu.GetVictimName ());
 		((VictimInfoMenu) m).SetPageIndictor (arrayPointer, arraySize);
-        victimInfoManager.GotoMenu (tempLevel.GetVictimName ());
+        victimInfoManager.GotoMenu (levelMenu.GetVictimName ());
     }
 
 	/// <summary>

@@ -30,11 +30,11 @@ public class PlayerDied : Menu
 
         float heightPortrait = spriteWidget.GetHitRect().height * muliplierPortrait.y;
 		
-        Vector2 vector = new Vector2( 0, (Constants.ScreenHeight - heightPortrait)/2);
+        Vector2 polaroidPosition = new Vector2( 0, (Constants.ScreenHeight - heightPortrait)/2);
 		
 		float rotatiePortret = -2.0f;
 
-        Vector2 vector2 = new Vector2(Constants.ScreenWidth * 0.46f, (Constants.ScreenHeight - heightPortrait)/2);
+        Vector2 infoSheetPosition = new Vector2(Constants.ScreenWidth * 0.46f, (Constants.ScreenHeight - heightPortrait)/2);
 		
         buttonClickSound = new SoundFile("Audio/button_click_07");
         gameOverSound = new SoundFile("Audio/GameOverSound");
@@ -54,7 +54,7 @@ public class PlayerDied : Menu
 		pageIndicator = new TextWidget(baseFont, string.Empty, new Vector2(spriteWidget.GetHitRect().width * 0.2f, 50f));
 		polaroid.AddWidget(pageIndicator, new Vector2(spriteWidget.GetHitRect().width * 0.75f, heightPortrait * 0.85f));
 
-        generalGroupWidgetAnimation.AddWidget(polaroid,vector);
+        generalGroupWidgetAnimation.AddWidget(polaroid,polaroidPosition);
 		
 		TextWidget textWidget;
 		
@@ -78,7 +78,7 @@ public class PlayerDied : Menu
         textWidget.SetAlignment(TextAnchor.UpperLeft);
         infosheet.AddWidget(textWidget, new Vector2(infoSheetSprite.GetHitRect().width * 0.05f, infoSheetSprite.GetHitRect().height * 0.165f));
 
-        generalGroupWidgetAnimation.AddWidget(infosheet,vector2);
+        generalGroupWidgetAnimation.AddWidget(infosheet,infoSheetPosition);
 		
 		// Postits buttons.
         buttonWidget = new SpriteTextWidget(baseFont, Localization.GetString("BUTTON_Retry"), "Menu/Button_Postit_Green");

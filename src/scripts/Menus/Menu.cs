@@ -99,13 +99,13 @@ public class Menu
     {
         get
         {
-            bool b = false;
+            bool visible = false;
             foreach (Widget w in widgets)
             {
-                b |= w.Visible;
+                visible |= w.Visible;
             }
 
-            return b;
+            return visible;
         }
     }
 
@@ -113,13 +113,13 @@ public class Menu
     {
         get
         {
-            bool b = false;
+            bool animating = false;
             foreach (Widget w in widgets)
             {
-                b |= w.Animating;
+                animating |= w.Animating;
             }
 
-            return b;
+            return animating;
         }
     }
 }

@@ -117,7 +117,7 @@ public class LevelSelectMenu : Menu
 		polariodGroup.AddWidget(textWidget, new Vector2(textWidgetPosition.x, textWidgetPosition.y + 45.0f));
 		polariodGroup.SetRotation(rotation);
 		
-		int score = ls.stars;
+		int stars = ls.stars;
 
 		if(ls.unlocked)
 		{
@@ -134,7 +134,7 @@ public class LevelSelectMenu : Menu
 			levelInfoGroup.AddWidget(textWidget, new Vector2(textPositionMarginLeft, paperDimensions.y * 0.6f));
 
 			//next level score and text
-			if(score < 3)
+			if(stars < 3)
 			{
 				TextWidget pointsNeededTextWidget = new TextWidget(Constants.HudFont1, Localization.GetString("TEXT_NextLevel"), 
 						new Vector2(Paper.GetHitRect().width, 50.0f));
@@ -143,13 +143,13 @@ public class LevelSelectMenu : Menu
 				levelInfoGroup.AddWidget(pointsNeededTextWidget, new Vector2(textPositionMarginLeft, paperDimensions.y * 0.7f));
 			
 			
-				TextWidget scoreNeededTextWidget = new TextWidget(Constants.HudFont1, ls.NeededUnlockScore(score).ToString(), 
+				TextWidget scoreNeededTextWidget = new TextWidget(Constants.HudFont1, ls.NeededUnlockScore(stars).ToString(), 
 						new Vector2(Paper.GetHitRect().width, 50.0f));
 				scoreNeededTextWidget.SetAlignment(TextAnchor.MiddleRight);
 				scoreNeededTextWidget.SetColor(new Color(0.5f, 0.5f, 0.5f));
 				levelInfoGroup.AddWidget(scoreNeededTextWidget, new Vector2(textPositionMarginLeft, paperDimensions.y * 0.7f));
 				
-				if(score < 1)
+				if(stars < 1)
 				{
 					pointsNeededTextWidget.SetText(Localization.GetString("TEXT_UnlockNextLevel"));
 					scoreNeededTextWidget.SetText(ls.NeededUnlockScore(0).ToString());
@@ -160,7 +160,7 @@ public class LevelSelectMenu : Menu
 		Vector2 starWidgetStartPos = new Vector2(Constants.ScreenWidth * 0.5f, Paper.GetHitRect().height );
 		
 		//How many stars the player has Max 3
-		int starsLeftToShow = score;
+		int starsLeftToShow = stars;
 		for(int i = 0; i < 3;i++)
 		{
 			if(starsLeftToShow > 0)
@@ -208,24 +208,24 @@ public class LevelSelectMenu : Menu
 		}
 		
 		//Next & prev level
-		BouncingWidget levelTown;
+		BouncingWidget levelArrow;
 		
 		if(levelNumber > 1)
 		{
-			levelTown = new BouncingWidget("Menu/Button_Next-Back",BouncingWidget.Direction.Right);
+			levelArrow = new BouncingWidget("Menu/Button_Next-Back",BouncingWidget.Direction.Right);
 			Vector2 prevButtonHMargin = new Vector2(5.0f, Constants.ScreenHeight * 0.37f);
-			levelTown.OnTouched += PrevLevel;
-			generalGroupWidgetStatic.AddWidget(levelTown, prevButtonHMargin);
+			levelArrow.OnTouched += PrevLevel;
+			generalGroupWidgetStatic.AddWidget(levelArrow, prevButtonHMargin);
 		}
 		
 		if(levelNumber < 6)
 		{
-			levelTown = new BouncingWidget("Menu/Button_Next-Back", BouncingWidget.Direction.Left);
-			Vector2 nextButtonVMargin = new Vector2(Constants.ScreenWidth - levelTown.GetHitRect().width -5.0f, 
+			levelArrow = new BouncingWidget("Menu/Button_Next-Back", BouncingWidget.Direction.Left);
+			Vector2 nextButtonVMargin = new Vector2(Constants.ScreenWidth - levelArrow.GetHitRect().width -5.0f, 
 			Constants.ScreenHeight * 0.37f);
-			levelTown.OnTouched += NextLevel;
-			levelTown.mirrorTextureHorizontal = true;
-			generalGroupWidgetStatic.AddWidget(levelTown, nextButtonVMargin);
+			levelArrow.OnTouched += NextLevel;
+			levelArrow.mirrorTextureHorizontal = true;
+			generalGroupWidgetStatic.AddWidget(levelArrow, nextButtonVMargin);
 		}
 		
 		AddWidget(generalGroupWidgetAnimation);
