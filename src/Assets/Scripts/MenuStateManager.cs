@@ -449,8 +449,7 @@ public class MenuStateManager : MonoBehaviour
 		generalGroupWidgetAnimation.Hide ();
 
 		// Show the victim
-        Menu m = victimInfoManager.GetMenu (levelMenu.GetVictimName ());
-		((VictimInfoMenu) m).SetPageIndictor (arrayPointer, arraySize);
+		((VictimInfoMenu) victimInfoManager.GetMenu (levelMenu.GetVictimName ())).SetPageIndictor (arrayPointer, arraySize);
         victimInfoManager.GotoMenu (levelMenu.GetVictimName ());
     }
 

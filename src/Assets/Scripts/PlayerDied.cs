@@ -90,9 +90,8 @@ public class PlayerDied : Menu
 
         // back to main menu
         buttonWidget = new SpriteTextWidget(baseFont, Localization.GetString("BUTTON_BackMainMenu"), "Menu/Button_Postit_Yellow");
-        Vector2 topLeftCorner2 = topLeftCorner;
         buttonWidget.OnTouched += new Widget.TouchHandler(BackToMainMenu);
-        generalGroupWidgetAnimation.AddWidget(buttonWidget, topLeftCorner2);
+        generalGroupWidgetAnimation.AddWidget(buttonWidget, topLeftCorner);
 
         AddWidget(generalGroupWidgetAnimation);
     }

@@ -431,8 +431,7 @@ public class LevelCompleteMenu : Menu {
     public void PostSocialNotification(Widget sender) {
         if (OpenFeint.hasUserApprovedFeint && !introRunning) {
             string levelname = Localization.GetString("TEXT_LevelTitle" + GameStateManager.Instance.Level.ToString());
-            string str = string.Format(Localization.GetString("TEXT_SocialNotification" + (Screen.width == 1024 ? "HD" : string.Empty)), score.ToString(), levelname);
-            OpenFeint.SendSocialNotification(str);
+            OpenFeint.SendSocialNotification(string.Format(Localization.GetString("TEXT_SocialNotification" + (Screen.width == 1024 ? "HD" : string.Empty)), score.ToString(), levelname));
         }
     }
 

@@ -72,16 +72,14 @@ public class SliderWidget : Widget
     {
         float range = backGround.width - texture.width - offsetRight - offsetLeft;
         float percent = ( startPositionSlider.x - offsetLeft ) / range;
-        float value = ( maximumValue - minimumValue ) * percent + minimumValue;
-        return value;
+        return ( maximumValue - minimumValue ) * percent + minimumValue;
     }
 
     public virtual void SetValue( float sliderValue )
     {
         if( sliderValue < minimumValue || sliderValue > maximumValue ) return;
         float percent = ( sliderValue - minimumValue ) / ( maximumValue - minimumValue );
-        float value = ( backGround.width - texture.width - offsetRight - offsetLeft ) * percent + offsetLeft;
-        sliderPosition.x = value;
+        sliderPosition.x = ( backGround.width - texture.width - offsetRight - offsetLeft ) * percent + offsetLeft;
         startPositionSlider.x = sliderPosition.x;
     }
 

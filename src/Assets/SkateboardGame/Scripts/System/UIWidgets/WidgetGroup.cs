@@ -182,9 +182,7 @@ public class WidgetGroup : Widget
             return new Rect( 0, 0, 0, 0 );
         }
 
-        Rect hitRect = new Rect( minX, minY, maxX - minX, maxY - minY );
-
-        return hitRect;
+        return new Rect( minX, minY, maxX - minX, maxY - minY );
     }
 
     public override void OnTouchPress()
