@@ -68,7 +68,7 @@ public class VictimInfoMenu : Menu
 
 		float titleDistance = infoSheet.GetHitRect().height * 0.05f;
 
-		TextWidget victimInfoTitle = new TextWidget(Constants.MainMenuFont, Localization.GetString("TEXT_" + victimType.ToString()), new Vector2((float)infoSheet.GetHitRect().width * 0.88f, 80f));
+		TextWidget victimInfoTitle = new TextWidget(Constants.MainMenuFont, Localization.GetString("TEXT_" + victimType.ToString()), new Vector2(infoSheet.GetHitRect().width * 0.88f, 80f));
 		victimInfoTitle.SetAlignment(TextAnchor.MiddleLeft);
 		infoSheetGroup.AddWidget(victimInfoTitle, new Vector2(infoSheet.GetHitRect().width * 0.09f, titleDistance));
 

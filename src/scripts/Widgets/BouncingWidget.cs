@@ -28,7 +28,7 @@ public class BouncingWidget : SpriteWidget
     {
         base.Update (deltaTime);
 
-        bounce += deltaTime * (float)Mathf.PI * speed;
+        bounce += deltaTime * Mathf.PI * speed;
     }
 
     public override void Draw ()
