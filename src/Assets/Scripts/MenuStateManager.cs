@@ -83,7 +83,7 @@ public class MenuStateManager : MonoBehaviour
 	/// </summary>
 	/// 
 	/// currentAvailableLevel[x] = lijst van str mogelijke levels, hierin staat welke niveaus aangespeeld kunnen worden.
-	private int[] currentAvailableLevel = new int[6];
+	private int[] currentAvailableLevel = new int[Constants.MaxLevels];
 	
 	
 	//Width vector used as default animation modifier
@@ -321,14 +321,14 @@ public class MenuStateManager : MonoBehaviour
             menuManager.ActiveMenu.Hide();
 
         currentState = MenuState.LevelSelect;
-        LevelSelectMenu menu = (LevelSelectMenu)levelSelectManager.GetMenu("selectLevel" + Mathf.Clamp(count, 1, 6));
+        LevelSelectMenu menu = (LevelSelectMenu)levelSelectManager.GetMenu("selectLevel" + Mathf.Clamp(count, 1, Constants.MaxLevels));
 		
         if (nextLevel)
 			menu.NextAnimation();
         else
 			menu.PrevAnimation(); 
 
-        levelSelectManager.GotoMenu("selectLevel" + Mathf.Clamp(count, 1, 6));
+        levelSelectManager.GotoMenu("selectLevel" + Mathf.Clamp(count, 1, Constants.MaxLevels));
     }
 
 	#endregion 

@@ -424,7 +424,7 @@ public class LevelCompleteMenu : Menu {
 
     public void ContinueGame(Widget sender) {
         buttonClickSound.Play();
-        Constants.GoToLevelSelect = Mathf.Min(GameStateManager.Instance.Level + 1, 6);
+        Constants.GoToLevelSelect = Mathf.Min(GameStateManager.Instance.Level + 1, Constants.MaxLevels);
         ((InGameMenuManager)manager).GameStateManager.GotoMainMenu();
     }
 

@@ -218,7 +218,7 @@ public class LevelSelectMenu : Menu
 			generalGroupWidgetStatic.AddWidget(levelArrow, prevButtonHMargin);
 		}
 		
-		if(levelNumber < 6)
+		if(levelNumber < Constants.MaxLevels)
 		{
 			levelArrow = new BouncingWidget("Menu/Button_Next-Back", BouncingWidget.Direction.Left);
 			Vector2 nextButtonVMargin = new Vector2(Constants.ScreenWidth - levelArrow.GetHitRect().width -5.0f, 

@@ -174,7 +174,7 @@ public class MainMenu : Menu
 							((MainMenuManager)manager).MenuStateManager.arrayLocation = i-2;
 							break;
 						}
-						else if(i == 6 && nextAvailableLevel == 0)
+						else if(i == Constants.MaxLevels && nextAvailableLevel == 0)
 						{
 							nextAvailableLevel = i;
 							((MainMenuManager)manager).MenuStateManager.arrayLocation = i-1;
