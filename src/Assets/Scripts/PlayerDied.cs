@@ -26,7 +26,7 @@ public class PlayerDied : Menu
 
         spriteWidget.SetScale(muliplierPortrait);
 		
-        string title = Localization.GetString("TEXT_GameOver");
+        string gameOverText = Localization.GetString("TEXT_GameOver");
 
         float heightPortrait = spriteWidget.GetHitRect().height * muliplierPortrait.y;
 		
@@ -74,7 +74,7 @@ public class PlayerDied : Menu
 		textWidget.SetAlignment(TextAnchor.MiddleLeft);
         infosheet.AddWidget(textWidget, new Vector2(infoSheetSprite.GetHitRect().width * 0.09f, offSetTop));
 
-        textWidget = new TextWidget(baseFont, title, new Vector2(infoSheetSprite.GetHitRect().width - 60, infoSheetSprite.GetHitRect().height), 0.9f);
+        textWidget = new TextWidget(baseFont, gameOverText, new Vector2(infoSheetSprite.GetHitRect().width - 60, infoSheetSprite.GetHitRect().height), 0.9f);
         textWidget.SetAlignment(TextAnchor.UpperLeft);
         infosheet.AddWidget(textWidget, new Vector2(infoSheetSprite.GetHitRect().width * 0.05f, infoSheetSprite.GetHitRect().height * 0.165f));
 
