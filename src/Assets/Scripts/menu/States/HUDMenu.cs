@@ -39,8 +39,8 @@ public class HUDMenu : Menu
         SpriteWidget hudBackground = new SpriteWidget("Menu/HUD/texture_background_hud");
         hudBackground.SetPosition(Vector2.zero);
 
-        float heightRatio = Constants.ScreenWidth / 1024f;
-        hudBackground.SetScale(new Vector2(heightRatio, heightRatio));
+        float backgroundScale = Constants.ScreenWidth / 1024f;
+        hudBackground.SetScale(new Vector2(backgroundScale, backgroundScale));
 
         AddWidget(hudBackground);
 
